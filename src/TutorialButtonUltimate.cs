@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class TutorialButtonUltimate : MonoBehaviour {
+    public GameObject buttonUltimate;
+    bool timeSLow;
+    float timerSlow;
+	// Use this for initialization
+	void Start () {
+        buttonUltimate.gameObject.SetActive(false);
+    }
+	
+	// Update is called once per frame
+	void Update () {
+		if(timeSLow)
+        {
+        }
+	}
+
+    public void OnTriggerEnter(Collider other)
+    {
+
+        if (other.gameObject.tag == "Player")
+        {
+            buttonUltimate.gameObject.SetActive(true);
+            Time.timeScale = 0.5f;
+        }
+    }
+
+    public void OnTriggerExit(Collider other)
+    {
+            Time.timeScale = 1.0f;
+    }
+}
