@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>The EndGame scene.</summary>
+public static class EndGameScene
+{
+    public static void Build()
+    {
+    }
+}

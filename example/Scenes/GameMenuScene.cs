@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>The GameMenu scene.</summary>
+public static class GameMenuScene
+{
+    public static void Build()
+    {
+    }
+}

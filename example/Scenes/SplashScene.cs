@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>The Splash scene.</summary>
+public static class SplashScene
+{
+    public static void Build()
+    {
+    }
+}
