@@ -5,5 +5,7 @@ public static class GameMenuScene
 {
     public static void Build()
     {
+        var canvas = global::Build.Obj("Canvas");
+        LeaderboardUi.Build(canvas.transform);
     }
 }
