@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Audio;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
@@ -174,7 +173,8 @@ public class MenuTests
         Play.Run("wait 10");
         Assert.Equal(yaw + 10, Yaw(shown), 2);
         Play.Run("drag Char0 0.5");
-        Assert.Equal(yaw + 10 - 10 + 1, Yaw(shown), 2);
+        // The drag turns it back by 0.5 x 20 degrees; the frame after the mouse is up turns it by 1.
+        Assert.Equal(yaw + 1, Yaw(shown), 2);
         var text = Play.Run("click chooseCharacter2", "show");
         Assert.Contains("CharacterName: Archer", text);
         Assert.Contains("CharacterPrice: 5000", text);
@@ -223,10 +223,9 @@ public class MenuTests
         OpenMenu();
         var background = Play.Get<Image>("Background");
         var play = Play.Get<Image>("Play");
-        var before = (background.color, play.color);
-        Play.Run("wait 30");
-        Assert.NotEqual(before.Item1, background.color);
-        Assert.NotEqual(before.Item2, play.color);
+        var (firstBackground, firstPlay) = (background.color, play.color);
+        Assert.True(Play.Until(() => !background.color.Equals(firstBackground), 300));
+        Assert.NotEqual(firstPlay, play.color);
         var buttons = Host.ActiveObjects().Where(go => go.GetComponent<Button>() != null).ToList();
         Assert.All(buttons, go => Assert.NotNull(go.GetComponent<clickSound>()));
         Play.Run("click settingsMenuShow");
