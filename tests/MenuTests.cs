@@ -10,7 +10,7 @@ using Xunit;
 public class MenuTests
 {
     /// <summary>A fresh session on the menu with the given saved numbers, after its first frames.</summary>
-    public static void OpenMenu(params (string key, int value)[] saved)
+    internal static void OpenMenu(params (string key, int value)[] saved)
     {
         Play.Fresh();
         foreach (var (key, value) in saved) PlayerPrefs.SetInt(key, value);
