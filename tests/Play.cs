@@ -9,9 +9,14 @@ public static class Play
 {
     public static StringWriter Output = new StringWriter();
 
-    /// <summary>A new session on an empty preferences file; set saved data with PlayerPrefs before loading.</summary>
+    /// <summary>
+    /// A new session on an empty preferences file; set saved data with PlayerPrefs before loading. Unless a test set
+    /// GAME_SERVER, requests go to a closed local port, so no test calls the scripts' own server address.
+    /// </summary>
     public static void Fresh()
     {
+        if (string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("GAME_SERVER")))
+            System.Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9");
         Scenes.Register();
         Host.Reset(Path.Combine(Path.GetTempPath(), "prefs-" + Path.GetRandomFileName() + ".json"));
         Output = new StringWriter();
