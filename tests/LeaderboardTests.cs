@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -47,7 +48,7 @@ public class LeaderboardTests : IDisposable
     static int Logged(string line) => Host.Logs.Count(l => l == line);
 
     /// <summary>The names in the list, row by row.</summary>
-    static string[] Names() => Rows().Select(r => r.GetChild(2).GetComponent<TMPro.TMP_Text>().text).ToArray();
+    static string[] Names() => Rows().Select(r => r.GetChild(2).GetComponent<TMP_Text>().text).ToArray();
 
     static Transform[] Rows()
     {

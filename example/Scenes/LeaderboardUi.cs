@@ -15,13 +15,14 @@ public static class LeaderboardUi
 
     public static void Build(Transform canvas)
     {
+        string domain = Domain();
         var leaderboard = global::Build.Obj("LeaderboardManager", canvas).Add<LeaderboardManager>();
         var account = global::Build.Obj("CreateAccount", canvas).Add<Create_Account>();
         global::Build.Obj("ConnectionStatus", canvas).Add<connectionStatus>();
 
         // The create panel: Create_Account shows it while no USERNAME is saved.
         var panel = global::Build.Obj("panelCreateUser", canvas);
-        account.domain = Domain();
+        account.domain = domain;
         account.panelCreateUser = panel;
         account.inputFieldUsername = global::Build.Obj("inputFieldUsername", panel.transform).Add<TMP_InputField>();
         var create = global::Build.Button("createButton", panel.transform, account.createButton).gameObject;
@@ -33,7 +34,7 @@ public static class LeaderboardUi
         account.notifConnection = global::Build.Text("notifConnection", panel.transform);
 
         // The player's name, the Online / Offline badge (icon, text) and the button that opens the board.
-        leaderboard.domain = Domain();
+        leaderboard.domain = domain;
         leaderboard.createaccount = account;
         leaderboard.userData = new string[0];
         leaderboard.inputWhereCondition = "";
@@ -60,7 +61,8 @@ public static class LeaderboardUi
         global::Build.Text("username", row.transform);
         global::Build.Text("distance", row.transform);
         var medals = global::Build.Obj("medals", row.transform);
-        foreach (var medal in new[] { "gold", "silver", "bronze" }) global::Build.Image(medal, medals.transform).gameObject.SetActive(false);
+        foreach (var medal in new[] { "gold", "silver", "bronze" })
+            global::Build.Image(medal, medals.transform).gameObject.SetActive(false);
         leaderboard.ListUsers = row;
     }
 }
