@@ -67,8 +67,9 @@ public class GroundManager : MonoBehaviour {
 	private void SpawnTile(int prefabsIndex = -1){
 		GameObject go;
 
-		// Exactly level 31 places the final tile.
-		if (level == 31) {
+		// From level 31 on every tile is the final tile. (The level passes 31 within one frame, so
+		// a check for exactly 31 rarely met a spawn.)
+		if (level >= 31) {
 			go = Instantiate (groundLastPrefabs) as GameObject;
 			go.transform.SetParent (transform);
 			Vector3 objectPostion = new Vector3 (zPosition, go.transform.position.y + yPosition, go.transform.position.z);

@@ -74,7 +74,13 @@ namespace UnityEngine
     /// <summary>isPlaying while a clip plays (its length over the pitch, in real time) or loops.</summary>
     public sealed class AudioSource : Behaviour
     {
-        public AudioClip clip;
+        AudioClip _clip;
+        /// <summary>Assigning another clip stops the source, as in Unity.</summary>
+        public AudioClip clip
+        {
+            get => _clip;
+            set { if (value != _clip) Stop(); _clip = value; }
+        }
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
