@@ -31,6 +31,7 @@ public class GamePlayTests
 
     internal static string Text(string name) => GameObject.Find(name).GetComponent<TMP_Text>().text;
     internal static bool Shown(string name) => GameObject.Find(name) != null;
+    internal static bool PointShown(string text) => Host.ActiveObjects().Any(g => g.name == "PointText" && g.GetComponent<TMP_Text>().text == text);
     internal static AudioSource Source(string name) => GameObject.Find(name).GetComponent<AudioSource>();
 
     /// <summary>The badge in the list (NotifEnemies or NotifSpell) whose child so named is shown.</summary>
@@ -146,10 +147,227 @@ public class GamePlayTests
         CloseCard();
         Play.Until(() => Gap("Giant") < 60, 60);
         var giant = GameObject.Find("Giant(Clone)");
-        int coins = Manager.countCoin;
         Assert.True(Survive(() => giant == null, 900));
         Assert.False(Runner.died);
-        Assert.Contains(Host.ActiveObjects(), g => g.name == "PointText" && g.GetComponent<TMP_Text>().text == "+2");
+        Assert.True(PointShown("+2"));
+        Assert.Equal(0, Host.Exceptions);
+    }
+
+    [Fact]
+    public void G5_Traps()
+    {
+        Begin("BuyBack", 3);
+        Survive(() => Gap("Spike") < 6 && Gap("Giant") > 30 && Grounded, 2000);
+        Assert.True(Play.Until(() => Runner.died, 60));
+        Assert.InRange(Gap("Spike"), -1, 1);
+
+        Begin("Normal", 30);
+        Assert.True(Play.Until(() => Time.timeScale == 0.3f, 900));
+        Assert.False(Runner.died);
+        Assert.True(Play.Until(() => Runner.died, 60));
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(0, Host.Exceptions);
+    }
+
+    [Fact]
+    public void G6_FlyingSwords()
+    {
+        Begin("Normal", 5);
+        Assert.True(Survive(() => Gap("FlyingSword") < 100, 1500));
+        Assert.Contains(Children(GameObject.FindWithTag("GamePlay").transform), t => t.name == "RedTarget(Clone)");
+        Assert.EndsWith("m", Badge("NotifEnemies", "BirdIcon").Find("Distance").GetComponent<TMP_Text>().text);
+        Survive(() => Runner.died, 600);
+        Assert.True(Runner.died);
+        Assert.True(Shown("Spark(Clone)"));
+        Assert.Equal(0, Host.Exceptions);
+    }
+
+    [Fact]
+    public void G7_BlackClouds()
+    {
+        Begin("Normal", 20);
+        Assert.True(Survive(() => Runner.attackFly, 900));
+        Play.Run("wait 1");
+        Assert.True(Shown("StormCloudEffect"));
+        Assert.Equal(13 - 6, Runner.speed);
+        Assert.Equal("1x", Text("CloudCount"));
+        Assert.Equal("Black Cloud", Badge("NotifSpell", "CloudIcon").name);
+        Survive(() => !Shown("StormCloudEffect"), 400);
+        Assert.True(PointShown("-1"));
+        Assert.False(Runner.attackFly);
+        Assert.Equal(0, Host.Exceptions);
+    }
+
+    [Fact]
+    public void G8_HazardCards()
+    {
+        Begin();
+        Assert.True(Play.Until(() => Shown("closeNotifDesc"), 600));
+        Assert.Equal("GIANT", Text("CardTitle"));
+        Assert.Equal(0.05f, Time.timeScale);
+        Assert.True(Manager.countPaused);
+        // The OK button works from 0.1 s of slowed time on. Kept open for 70 s, the card lets the bird timer
+        // catch up, so that the first bird wave still comes during level 4.
+        Survive(() => false, 4200);
+        Play.Run("click closeNotifDesc");
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(Manager.countPaused);
+        Assert.True(Survive(() => Shown("closeNotifDesc") && Text("CardTitle") == "FLYING SWORD", 3000));
+        Assert.Equal(4, Manager.dificultLevel);
+
+        Begin("Normal", 10);
+        Assert.True(Survive(() => Shown("closeNotifDesc"), 900));
+        Assert.Equal("BLACK CLOUD", Text("CardTitle"));
+        Assert.True(Shown("CloudIcon"));
+        Play.Run("wait 130", "click closeNotifDesc");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(0, Host.Exceptions);
+    }
+
+    [Theory]
+    [InlineData("Normal", 20, "Shield")]
+    [InlineData("BuyBack", 6, "Boot")]
+    [InlineData("BuyBack", 6, "Wings")]
+    [InlineData("Normal", 10, "Thunder")]
+    public void G9_PowerUps(string comeBack, int level, string item)
+    {
+        Begin(comeBack, level);
+        Func<bool> on = item switch
+        {
+            "Shield" => () => Runner.shieldActive,
+            "Boot" => () => Runner.SSActive,
+            "Wings" => () => Runner.FlySkillItem,
+            _ => () => Shown("ThunderPickup(Clone)"),
+        };
+        float charge = 0;
+        Assert.True(Survive(() => on() || (charge = Runner.coolDownUltimate) < 0, 1500));
+        if (item == "Thunder")
+        {
+            Assert.Equal(charge + 0.1f + 0.001f, Runner.coolDownUltimate, 4);
+            Assert.InRange(Source("ThunderPickup(Clone)").pitch, 0.8f, 1.5f);
+            return;
+        }
+        Play.Run("wait 1");
+        var badge = Badge("NotifSpell", item + "Icon");
+        Assert.Equal(item, badge.name);
+        if (item == "Boot") Assert.Equal(Runner.currentSpeed + 7, Runner.speed);
+        if (item == "Wings")
+            for (int i = 0; i < 6; i++)
+            {
+                Play.Until(() => Runner.moveVector.y < 0, 60);
+                Play.Run("key W");
+                Assert.True(Runner.moveVector.y > 4);
+            }
+        Play.Run("wait 60");
+        Assert.InRange(badge.Find("Countdown").GetComponent<Image>().fillAmount, 0.1f, 0.85f);
+        if (item == "Shield")
+        {
+            Assert.True(Shown("Shield"));
+            // Left alone, the runner meets the next spike; the shield breaks it first (spikes stay where they stand).
+            var spike = Host.ActiveObjects().Where(g => g.name == "Spike(Clone)" && g.transform.position.z > Z).OrderBy(g => g.transform.position.z).First();
+            Assert.True(Play.Until(() => spike == null, 120));
+            Assert.False(Runner.died);
+        }
+        Assert.True(Survive(() => !on(), 300));
+        Assert.True(badge == null);
+        Assert.Equal(0, Host.Exceptions);
+    }
+
+    [Fact]
+    public void G10_Ultimate()
+    {
+        Begin();
+        CloseCard();
+        Assert.True(Survive(() => Runner.coolDownUltimate >= 1, 1200));
+        Play.Run("wait 1");
+        Assert.True(Shown("UltimateReady") && Shown("UltimateCharged"));
+        Assert.Equal(1, GameObject.Find("zeusUltimate").GetComponent<Image>().color.a);
+        var struck = GameObject.FindWithTag("Enemy");
+        int coins = Manager.countCoin;
+        Play.Run("key Space");
+        Assert.True(Shown("ThunderSound(Clone)"));
+        Assert.Equal(0, Runner.coolDownUltimate);
+        Assert.True(Play.Until(() => Time.timeScale == 0.5f, 20));
+        Assert.True(struck == null);
+        Assert.True(Manager.countCoin > coins);
+        Assert.True(Shown("ThunderStrike(Clone)"));
+        Assert.True(Play.Until(() => Time.timeScale == 1, 30));
+        Assert.False(Shown("UltimateReady"));
+        Assert.Equal(0, Host.Exceptions);
+    }
+
+    [Fact]
+    public void G11_Skills()
+    {
+        Begin("BuyBack", 9);
+        Assert.True(Survive(() => Shown("closeNotif"), 900));
+        Assert.Equal(10, Manager.dificultLevel);
+        Assert.Equal("Magic Boot Activated!", Text("SkillTitle"));
+        Assert.True(Shown("BootSkill") && !Shown("WingsSkill"));
+        Assert.Equal(0, Time.timeScale);
+        float distance = Manager.countDistance;
+        Play.Run("wait 30");
+        Assert.Equal(distance, Manager.countDistance);
+        Play.Run("click closeNotif");
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(Shown("SkillActivated"));
+        var wings = Badge("NotifSpell", "WingsIcon");
+        Assert.Equal("Wings", wings.name);
+        Assert.Equal("5x", Text("FlyCount"));
+
+        Begin("BuyBack", 19);
+        Assert.True(Survive(() => Shown("closeNotif"), 900));
+        Assert.Equal("Wings Activated!", Text("SkillTitle"));
+        Assert.True(Shown("WingsSkill") && !Shown("BootSkill"));
+        Play.Run("click closeNotif");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(0, Host.Exceptions);
+    }
+
+    [Fact]
+    public void G12_Pause()
+    {
+        Begin();
+        var effects = Manager.audioEffect;
+        Play.Run("click pauseGame");
+        float distance = Manager.countDistance, z = Z;
+        Play.Run("wait 30");
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal((distance, z), (Manager.countDistance, Z));
+        Assert.True(Shown("ResumeIcon") && !Shown("PauseIcon"));
+        Assert.True(effects.GetFloat("volumeEffect", out float volume) && volume == -50);
+        Play.Run("click pauseGame", "wait 1");
+        Assert.Equal(1, Time.timeScale);
+        Assert.True(Z > z);
+        Assert.True(Shown("PauseIcon") && !Shown("ResumeIcon"));
+        Assert.True(effects.GetFloat("volumeEffect", out volume) && volume == 0);
+        Assert.Equal(0, Host.Exceptions);
+    }
+
+    [Fact]
+    public void G13_DeathAndGameOver()
+    {
+        Begin();
+        CloseCard();
+        Assert.True(Play.Until(() => Runner.died, 900));
+        Play.Run("wait 2");
+        Assert.False(Runner.gameObject.activeSelf || Shown("GamePlay"));
+        Assert.True(Shown("DeadEffect1(Clone)") && Shown("DeadEffect2(Clone)"));
+        Assert.NotEqual(0, Camera.main.transform.position.x);
+        Assert.Equal("GameOverMusic", Source("MusicTheme").clip.name);
+        Assert.True(Source("MusicTheme").isPlaying);
+        Play.Run("wait 70");
+        Assert.True(GameObject.Find("Fade").GetComponent<Animator>().GetBool("FadeIn"));
+        Assert.Equal("4", Text("ComebackCountdown"));
+        Assert.True(Play.Until(() => Shown("GameOver"), 300));
+        Assert.False(Shown("Comeback"));
+        int coins = Manager.countCoin, distance = (int)Manager.countDistance;
+        string shown = Play.Run("show");
+        Assert.Contains("LastDistance: " + Manager.countDistance.ToString("0") + "m", shown);
+        Assert.Contains("LastHelmets: " + coins, shown);
+        Assert.Contains("LevelGameOver: LEVEL 3", shown);
+        Assert.Contains("NewBest: NEW BEST!", shown);
+        Assert.Equal((coins, 3, distance), (PlayerPrefs.GetInt("COINS"), PlayerPrefs.GetInt("LAST_LEVEL"), PlayerPrefs.GetInt("BEST_DISTANCE")));
         Assert.Equal(0, Host.Exceptions);
     }
 }

@@ -146,8 +146,8 @@ public static class GamePlayScene
         var skill = Make.Obj("SkillActivated", canvas.transform);
         var skillTitle = Make.Text("SkillTitle", skill.transform);
         var skillIcons = Make.Obj("SkillIcons", skill.transform);
-        Make.Image("BootIcon", skillIcons.transform);
-        Make.Image("WingsIcon", skillIcons.transform);
+        Make.Image("BootSkill", skillIcons.transform);
+        Make.Image("WingsSkill", skillIcons.transform);
         var skillText = Make.Text("SkillText", skill.transform);
         Make.Button("closeNotif", skill.transform, skills.closeNotif);
 
