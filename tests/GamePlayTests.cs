@@ -370,4 +370,91 @@ public class GamePlayTests
         Assert.Equal((coins, 3, distance), (PlayerPrefs.GetInt("COINS"), PlayerPrefs.GetInt("LAST_LEVEL"), PlayerPrefs.GetInt("BEST_DISTANCE")));
         Assert.Equal(0, Host.Exceptions);
     }
+
+    /// <summary>Left alone, the fresh run dies on level 3 (a giant) and offers the comeback.</summary>
+    static void DieOnLevel3(int coins = 0)
+    {
+        Begin(coins: coins);
+        CloseCard();
+        Assert.True(Play.Until(() => Shown("Comeback"), 1000));
+        Assert.Equal(3, Manager.dificultLevel);
+    }
+
+    [Fact]
+    public void G14_Comeback()
+    {
+        DieOnLevel3(coins: 1000);
+        Assert.Equal("300", Text("ComebackPrice"));
+        int saved = PlayerPrefs.GetInt("COINS");
+        Play.Run("click ComeBack");
+        Found();
+        Assert.Equal(saved - 300, PlayerPrefs.GetInt("COINS"));
+        Play.Run("wait 1");
+        Assert.Equal(3, Manager.dificultLevel);
+        Assert.Equal(35 + 0.15f, Manager.countDistance, 3);
+
+        DieOnLevel3();
+        Play.Run("click ComeBack");
+        Assert.True(Shown("NotEnough"));
+        Assert.Equal("Helmet not enough!", Text("NotEnoughTitle"));
+        Assert.Equal("Your helmet is " + PlayerPrefs.GetInt("COINS") + ", you need 300 helmet for comeback. ", Text("NotEnoughText"));
+        string countdown = Text("ComebackCountdown");
+        Play.Run("wait 400");
+        Assert.Equal(countdown, Text("ComebackCountdown"));
+        Play.Run("click closePricesNotEnough");
+        Assert.False(Shown("NotEnough"));
+        Assert.True(Play.Until(() => Shown("GameOver"), 400));
+        Assert.Equal(0, Host.Exceptions);
+    }
+
+    [Fact]
+    public void G15_ComebackWithAd()
+    {
+        DieOnLevel3();
+        int shown = UnityEngine.Advertisements.Advertisement.shown;
+        Play.Run("click ShowAdReward", "wait 1");
+        Assert.Equal(shown + 1, UnityEngine.Advertisements.Advertisement.shown);
+        Found();
+        Assert.Equal((3, "BuyBack"), (Manager.dificultLevel, PlayerPrefs.GetString("COME_BACK")));
+        Assert.False(Runner.died);
+
+        DieOnLevel3();
+        UnityEngine.Advertisements.Advertisement.result = UnityEngine.Advertisements.ShowResult.Skipped;
+        Play.Run("click ShowAdReward", "wait 1");
+        Assert.True(Runner.died);
+        Assert.True(Play.Until(() => Shown("GameOver"), 400));
+        Assert.Equal(0, Host.Exceptions);
+    }
+
+    [Fact]
+    public void G16_Restart()
+    {
+        DieOnLevel3();
+        Assert.True(Play.Until(() => Shown("GameOver"), 400));
+        Play.Run("click RestartLevel");
+        Found();
+        Assert.Equal((1, "Normal", 3), (PlayerPrefs.GetInt("SetRestartAds"), PlayerPrefs.GetString("COME_BACK"), PlayerPrefs.GetInt("FIRST_LEVEL")));
+        Play.Run("wait 1");
+        Assert.Equal(1, Manager.dificultLevel);
+        Assert.False(Shown("GameOver"));
+        Assert.Equal(0, Host.Exceptions);
+    }
+
+    [Fact]
+    public void G17_End()
+    {
+        Begin("Normal", 30);
+        Assert.True(Survive(() => Runner.endGamePlayer, 1500));
+        Assert.True(Shown("GroundLast(Clone)"));
+        Play.Run("wait 1");
+        Assert.Equal(0.2f, Time.timeScale);
+        Assert.True(Play.Until(() => Shown("EndPanel"), 900));
+        Assert.True(Runner.transform.position.y <= -7);
+        Assert.Equal(0, Time.timeScale);
+        Assert.Contains("EndTitle: THE END", Play.Run("show"));
+        Play.Run("click endPanelHide");
+        Assert.Equal("EndGame", Host.ActiveScene);
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(0, Host.Exceptions);
+    }
 }
