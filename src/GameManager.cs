@@ -381,7 +381,7 @@ public class GameManager: MonoBehaviour {
                 // Deaths on level 1 or on a checkpoint level skip the comeback offer and go
                 // straight to game over. timeDeadEffect is pinned at 1 so this branch repeats
                 // every frame.
-                if (dificultLevel == 1 || dificultLevel == 5 || dificultLevel == 10 || dificultLevel == 15 || dificultLevel == 20 || dificultLevel == 30)
+                if (dificultLevel == 1 || dificultLevel == 5 || dificultLevel == 10 || dificultLevel == 15 || dificultLevel == 20 || dificultLevel == 25 || dificultLevel == 30)
                 {
                     timeDeadEffect = 1f;
                     GameOver();
