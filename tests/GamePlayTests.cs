@@ -19,11 +19,11 @@ public class GamePlayTests
         if (comeBack != null) PlayerPrefs.SetString("COME_BACK", comeBack);
         PlayerPrefs.SetInt(comeBack == "BuyBack" ? "CURRENT_LEVEL" : "FIRST_LEVEL", level);
         Play.Start("GamePlay");
-        Found();
+        FindScene();
         Play.Run("wait 1");
     }
 
-    internal static void Found()
+    internal static void FindScene()
     {
         Manager = GameObject.Find("GameManager").GetComponent<GameManager>();
         Runner = GameObject.Find("Player").GetComponent<PlayerMotor>();
@@ -140,6 +140,7 @@ public class GamePlayTests
         CloseCard();
         Assert.True(Play.Until(() => Badge("NotifEnemies", "GiantIcon") != null, 60));
         Assert.EndsWith("m", Badge("NotifEnemies", "GiantIcon").Find("Distance").GetComponent<TMP_Text>().text);
+        // Left alone, the runner meets the giant's body.
         Assert.True(Play.Until(() => Runner.died, 900));
         Assert.InRange(Gap("Giant"), -1.5f, 1.5f);
 
@@ -147,6 +148,7 @@ public class GamePlayTests
         CloseCard();
         Play.Until(() => Gap("Giant") < 60, 60);
         var giant = GameObject.Find("Giant(Clone)");
+        // The flying jump onto its head kills it.
         Assert.True(Survive(() => giant == null, 900));
         Assert.False(Runner.died);
         Assert.True(PointShown("+2"));
@@ -156,11 +158,13 @@ public class GamePlayTests
     [Fact]
     public void G5_Traps()
     {
+        // The runner hops what it meets until a spike is near, then runs into it.
         Begin("BuyBack", 3);
         Survive(() => Gap("Spike") < 6 && Gap("Giant") > 30 && Grounded, 2000);
         Assert.True(Play.Until(() => Runner.died, 60));
         Assert.InRange(Gap("Spike"), -1, 1);
 
+        // Left alone from checkpoint 30, it falls into a pit: time slows, then it dies.
         Begin("Normal", 30);
         Assert.True(Play.Until(() => Time.timeScale == 0.3f, 900));
         Assert.False(Runner.died);
@@ -387,7 +391,7 @@ public class GamePlayTests
         Assert.Equal("300", Text("ComebackPrice"));
         int saved = PlayerPrefs.GetInt("COINS");
         Play.Run("click ComeBack");
-        Found();
+        FindScene();
         Assert.Equal(saved - 300, PlayerPrefs.GetInt("COINS"));
         Play.Run("wait 1");
         Assert.Equal(3, Manager.dificultLevel);
@@ -414,7 +418,7 @@ public class GamePlayTests
         int shown = UnityEngine.Advertisements.Advertisement.shown;
         Play.Run("click ShowAdReward", "wait 1");
         Assert.Equal(shown + 1, UnityEngine.Advertisements.Advertisement.shown);
-        Found();
+        FindScene();
         Assert.Equal((3, "BuyBack"), (Manager.dificultLevel, PlayerPrefs.GetString("COME_BACK")));
         Assert.False(Runner.died);
 
@@ -432,7 +436,7 @@ public class GamePlayTests
         DieOnLevel3();
         Assert.True(Play.Until(() => Shown("GameOver"), 400));
         Play.Run("click RestartLevel");
-        Found();
+        FindScene();
         Assert.Equal((1, "Normal", 3), (PlayerPrefs.GetInt("SetRestartAds"), PlayerPrefs.GetString("COME_BACK"), PlayerPrefs.GetInt("FIRST_LEVEL")));
         Play.Run("wait 1");
         Assert.Equal(1, Manager.dificultLevel);

@@ -1,7 +1,6 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.Audio;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
@@ -13,14 +12,14 @@ public sealed class GamePlayPrefabs
 {
     public GameObject Soldier, Giant, Spike, Cloud, Bird, ShieldItem, BootItem, WingsItem, ThunderItem;
     public GameObject Ground, GroundPit, GroundLast;
-    public GameObject EnemyBadge, SpellBadge, HazardCard, RedTarget;
+    public GameObject EnemyBadge, SpellBadge, HazardCard;
     public GameObject DeadEffect1, DeadEffect2, JumpDust, LittleJumpDust, RunDust, SuperRunDust, ShieldEffect;
-    public GameObject ThunderStrike, ThunderSound, UltimateLight, BublePoint, Explosion, HitSound;
-    public AudioMixerGroup Effects;
+    public GameObject ThunderStrike, ThunderSound, UltimateLight, BublePoint;
+    readonly GameObject explosion, hitSound;
 
+    /// <summary>Hit sounds go to the effects mixer group.</summary>
     public GamePlayPrefabs(AudioMixerGroup effects)
     {
-        Effects = effects;
         DeadEffect1 = Build.Prefab("DeadEffect1");
         DeadEffect2 = Build.Prefab("DeadEffect2");
         JumpDust = Build.Prefab("JumpDust");
@@ -33,7 +32,7 @@ public sealed class GamePlayPrefabs
         ThunderSound.Sound(Build.Clip("Thunder", 2.5f), playOnAwake: true);
         UltimateLight = Build.Prefab("UltimateLight");
         UltimateLight.Add<Light>();
-        Explosion = Build.Prefab("Explosion");
+        explosion = Build.Prefab("Explosion");
 
         // The "+1" over a hazard: child 0 holds the text (0) and the helmet icon (1).
         BublePoint = Build.Prefab("BublePoint");
@@ -41,8 +40,8 @@ public sealed class GamePlayPrefabs
         Build.Obj("PointText", point.transform).Add<TextMeshPro>();
         Build.Obj("Helmet", point.transform).Add<SpriteRenderer>();
 
-        HitSound = Build.Prefab("HitSound");
-        var hit = HitSound.Add<EnemySound>();
+        hitSound = Build.Prefab("HitSound");
+        var hit = hitSound.Add<EnemySound>();
         hit.hitEnemySounds = new[] { Build.Clip("Hit1", 0.5f), Build.Clip("Hit2", 0.5f), Build.Clip("Hit3", 0.5f) };
         hit.audioEffectMaster = effects;
 
@@ -61,8 +60,8 @@ public sealed class GamePlayPrefabs
         Soldier.Box(new Vector3(2, 2, 1), trigger: true);
         Soldier.Add<EnemyMotor>().maxSpeed = 3f;
         var point = Soldier.Add<EnemyPoint>();
-        point.deadEffect = Explosion;
-        point.deadSound = HitSound;
+        point.deadEffect = explosion;
+        point.deadSound = hitSound;
         point.bublePoint = BublePoint;
 
         // A giant is placed at y 5: its body stands on the ground (y -1 to 7). The body trigger is the lower part
@@ -72,7 +71,7 @@ public sealed class GamePlayPrefabs
         body.size = new Vector3(2, 8, 2);
         body.center = new Vector3(0, -2, 0);
         var giant = Giant.Add<EnemyGiant>();
-        giant.deadEffect = Explosion;
+        giant.deadEffect = explosion;
         giant.bublePoint = BublePoint;
         Build.Obj("Head", Giant.transform, "HitHeadGiant").Box(new Vector3(2, 4.5f, 2), new Vector3(0, -0.25f, 0), true);
         Build.Obj("Body", Giant.transform, "HitBodyGiant").Box(new Vector3(2, 3.5f, 2), new Vector3(0, -4.25f, 0), true);
@@ -80,7 +79,7 @@ public sealed class GamePlayPrefabs
         // Spikes are placed at y -1.6 and stand 1.6 high, into the runner's box.
         Spike = Build.Prefab("Spike", "TRAP_CRYSTAL");
         Spike.Box(new Vector3(1, 1.6f, 1), new Vector3(0, 0.8f, 0), true);
-        Spike.Add<TrapController>().deadEffect = Explosion;
+        Spike.Add<TrapController>().deadEffect = explosion;
 
         Cloud = Build.Prefab("BlackCloud");
         Cloud.Box(new Vector3(3, 2, 3), trigger: true);
@@ -92,11 +91,10 @@ public sealed class GamePlayPrefabs
         Bird.Sound(Build.Clip("SwordHit", 0.5f));
         var bird = Bird.Add<BirdMotor>();
         bird.sparkEffect = Build.Prefab("Spark");
-        bird.deadEffect = Explosion;
+        bird.deadEffect = explosion;
         bird.bublePoint = BublePoint;
-        RedTarget = Build.Prefab("RedTarget");
-        RedTarget.Add<Image>().color = new Color(1, 0, 0);
-        bird.redTarget = RedTarget;
+        bird.redTarget = Build.Prefab("RedTarget");
+        bird.redTarget.Add<Image>().color = new Color(1, 0, 0);
     }
 
     /// <summary>Items float where they spawn, 7 above the runner; their trigger reaches down through the runner's line.</summary>
