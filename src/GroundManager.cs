@@ -67,8 +67,7 @@ public class GroundManager : MonoBehaviour {
 	private void SpawnTile(int prefabsIndex = -1){
 		GameObject go;
 
-		// From level 31 on every tile is the final tile. (The level passes 31 within one frame, so
-		// a check for exactly 31 rarely met a spawn.)
+		// From level 31 on, every tile is the final tile.
 		if (level >= 31) {
 			go = Instantiate (groundLastPrefabs) as GameObject;
 			go.transform.SetParent (transform);
