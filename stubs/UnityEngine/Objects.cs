@@ -42,7 +42,6 @@ namespace UnityEngine
         [NonSerialized] internal bool active = true;
         string _name;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject(string name = "New Game Object")
         {
