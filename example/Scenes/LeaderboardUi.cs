@@ -1,7 +1,6 @@
 using System;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Audio;
 
 /// <summary>The menu's account, leaderboard and connection check, talking to the game's server.</summary>
 public static class LeaderboardUi
@@ -26,9 +25,6 @@ public static class LeaderboardUi
         account.panelCreateUser = panel;
         account.inputFieldUsername = global::Build.Obj("inputFieldUsername", panel.transform).Add<TMP_InputField>();
         var create = global::Build.Button("createButton", panel.transform, account.createButton).gameObject;
-        var click = create.Add<clickSound>();
-        click.clickButton = global::Build.Clip("click", 0.2f);
-        click.groupEffect = new AudioMixerGroup { name = "Effect", audioMixer = new AudioMixer { name = "Effect" } };
         account.buttonCreeate = create;
         account.notifRed = global::Build.Text("notifRed", panel.transform);
         account.notifConnection = global::Build.Text("notifConnection", panel.transform);
