@@ -29,12 +29,12 @@ public static class Commands
                 catch (ArgumentException e) { output.WriteLine(e.Message); }
                 break;
             case "click":
-                var button = Find(name)?.GetComponent<Button>();
+                var button = GameObject.Find(name)?.GetComponent<Button>();
                 if (button == null) output.WriteLine("no button " + name);
                 else Host.Run(() => { if (!button.Click()) output.WriteLine(name + " is disabled"); });
                 break;
             case "tap":
-                var tapped = Find(name);
+                var tapped = GameObject.Find(name);
                 if (tapped == null) { output.WriteLine("no object " + name); break; }
                 Host.Run(() =>
                 {
@@ -45,22 +45,22 @@ public static class Commands
                 });
                 break;
             case "type":
-                var field = Find(name)?.GetComponent<TMP_InputField>();
+                var field = GameObject.Find(name)?.GetComponent<TMP_InputField>();
                 if (field == null) output.WriteLine("no input field " + name);
                 else field.text = value;
                 break;
             case "slider":
-                var slider = Find(name)?.GetComponent<Slider>();
+                var slider = GameObject.Find(name)?.GetComponent<Slider>();
                 if (slider == null) output.WriteLine("no slider " + name);
                 else Host.Run(() => slider.value = float.Parse(value, CultureInfo.InvariantCulture));
                 break;
             case "dropdown":
-                var dropdown = Find(name)?.GetComponent<TMP_Dropdown>();
+                var dropdown = GameObject.Find(name)?.GetComponent<TMP_Dropdown>();
                 if (dropdown == null) output.WriteLine("no dropdown " + name);
                 else Host.Run(() => dropdown.value = int.Parse(value));
                 break;
             case "drag":
-                var dragged = Find(name);
+                var dragged = GameObject.Find(name);
                 if (dragged == null) { output.WriteLine("no object " + name); break; }
                 Host.Send(dragged, "OnMouseDown");
                 Host.Step();
@@ -81,7 +81,4 @@ public static class Commands
         }
         Host.Step();
     }
-
-    /// <summary>The first active object in the scene so named.</summary>
-    public static GameObject Find(string name) => GameObject.Find(name);
 }
