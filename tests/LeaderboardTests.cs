@@ -23,7 +23,7 @@ public class LeaderboardTests : IDisposable
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
         server = new LeaderboardServer(port);
-        address = "http://127.0.0.1:" + port + "/angrywarlord/_db/";
+        address = "http://127.0.0.1:" + port + "/_db/";
         Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
     }
 

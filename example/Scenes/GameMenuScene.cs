@@ -4,6 +4,7 @@ using UnityEngine.Audio;
 using UnityEngine.Events;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
+using Make = Build;
 
 /// <summary>
 /// The GameMenu scene: progress and level buttons (SavingData), the settings, level, store and character pages
@@ -19,8 +20,8 @@ public static class GameMenuScene
 
     public static void Build()
     {
-        var canvas = global::Build.Obj("Canvas");
-        var menu = global::Build.Obj("MenuManager");
+        var canvas = Make.Obj("Canvas");
+        var menu = Make.Obj("MenuManager");
         var saving = menu.Add<SavingData>();
         var settings = menu.Add<SettingsMenu>();
         var loading = menu.Add<LoadingBarScript>();
@@ -35,7 +36,7 @@ public static class GameMenuScene
         var effects = new AudioMixer { name = "Effects" };
         var effectGroup = new AudioMixerGroup { name = "Effects", audioMixer = effects };
 
-        theme.background = global::Build.Image("Background", canvas.transform);
+        theme.background = Make.Image("Background", canvas.transform);
         theme.bankColors = BackgroundColors;
         theme.backgroundColors.AddRange(BackgroundColors);
         theme.startButton = new Color(1, 1, 1);
@@ -43,41 +44,41 @@ public static class GameMenuScene
         theme.durationButton = 1f;
 
         // Six pages under one parent, so sibling index 5 draws a page on top and 0 behind.
-        var pages = global::Build.Obj("Pages", canvas.transform).transform;
+        var pages = Make.Obj("Pages", canvas.transform).transform;
 
-        var left = global::Build.Obj("LeftSideUi", pages);
+        var left = Make.Obj("LeftSideUi", pages);
         left.Add<Animator>();
-        saving.distanceTextUI = global::Build.Text("BestDistance", left.transform);
-        saving.coinsTextUI = global::Build.Text("Coins", left.transform);
-        saving.lastLevel = global::Build.Text("LastLevel", left.transform);
+        saving.distanceTextUI = Make.Text("BestDistance", left.transform);
+        saving.coinsTextUI = Make.Text("Coins", left.transform);
+        saving.lastLevel = Make.Text("LastLevel", left.transform);
 
-        var right = global::Build.Obj("RightSideUi", pages);
+        var right = Make.Obj("RightSideUi", pages);
         right.Add<Animator>();
-        var play = global::Build.Button("Play", right.transform, () => saving.OpenLastLevel(0));
+        var play = Make.Button("Play", right.transform, () => saving.OpenLastLevel(0));
         play.onClick.AddListener(loading.goLoading);
         theme.button = play.GetComponent<Image>();
-        global::Build.Button("goTutorial", right.transform, loading.goTutorial);
-        global::Build.Button("settingsMenuShow", right.transform, settings.settingsMenuShow);
-        global::Build.Button("levelPageShow", right.transform, settings.levelPageShow);
-        global::Build.Button("storePageShow", right.transform, settings.storePageShow);
+        Make.Button("goTutorial", right.transform, loading.goTutorial);
+        Make.Button("settingsMenuShow", right.transform, settings.settingsMenuShow);
+        Make.Button("levelPageShow", right.transform, settings.levelPageShow);
+        Make.Button("storePageShow", right.transform, settings.storePageShow);
 
-        var settingsPanel = global::Build.Obj("SettingsPanel", pages);
+        var settingsPanel = Make.Obj("SettingsPanel", pages);
         settingsPanel.Add<Animator>();
         settings.settingsPanel = settingsPanel;
         settings.audioMixer = music;
         settings.audioEffect = effects;
         settings.musicSliderPanel = Volume("SetVolume", settingsPanel.transform, settings.SetVolume);
         settings.effectSliderPanel = Volume("SetVolumeEffect", settingsPanel.transform, settings.SetVolumeEffect);
-        settings.dropdown = global::Build.Obj("setGraphicQuality", settingsPanel.transform).Add<TMP_Dropdown>();
+        settings.dropdown = Make.Obj("setGraphicQuality", settingsPanel.transform).Add<TMP_Dropdown>();
         settings.dropdown.onValueChanged.AddListener(quality => settings.setGraphicQuality());
-        global::Build.Button("SaveSettings", settingsPanel.transform, settings.SaveSettings);
-        global::Build.Button("CancelSettings", settingsPanel.transform, settings.CancelSettings);
-        global::Build.Button("ResetData", settingsPanel.transform, settings.ResetData);
+        Make.Button("SaveSettings", settingsPanel.transform, settings.SaveSettings);
+        Make.Button("CancelSettings", settingsPanel.transform, settings.CancelSettings);
+        Make.Button("ResetData", settingsPanel.transform, settings.ResetData);
 
-        var levelPage = global::Build.Obj("LevelPage", pages);
+        var levelPage = Make.Obj("LevelPage", pages);
         levelPage.Add<Animator>();
         settings.levelPage = levelPage;
-        saving.lastCheckPoint = global::Build.Text("LastCheckPoint", levelPage.transform);
+        saving.lastCheckPoint = Make.Text("LastCheckPoint", levelPage.transform);
         saving.buttonsLevel1 = Level(1, "OpenFirstLevel", saving.OpenFirstLevel, loading, levelPage.transform);
         saving.buttonsLevel = new[]
         {
@@ -88,44 +89,44 @@ public static class GameMenuScene
             Level(25, "OpenTwentyFiveLevel", saving.OpenTwentyFiveLevel, loading, levelPage.transform),
             Level(30, "OpenLastGameLevel", saving.OpenLastGameLevel, loading, levelPage.transform),
         };
-        global::Build.Button("OpenTutorial", levelPage.transform, saving.OpenTutorial);
-        global::Build.Button("levelPagelHide", levelPage.transform, settings.levelPagelHide);
+        Make.Button("OpenTutorial", levelPage.transform, saving.OpenTutorial);
+        Make.Button("levelPagelHide", levelPage.transform, settings.levelPagelHide);
 
-        var storePage = global::Build.Obj("StorePage", pages);
+        var storePage = Make.Obj("StorePage", pages);
         storePage.Add<Animator>();
         settings.storePage = storePage;
         foreach (var pack in new[] { "helmet.1000", "helmet.5000", "helmet.10000", "helmet.20000", "helmet.30000", "nothing" })
         {
-            var iap = global::Build.Button(pack, storePage.transform).gameObject.Add<IAPButton>();
+            var iap = Make.Button(pack, storePage.transform).gameObject.Add<IAPButton>();
             iap.productId = pack;
             iap.onPurchaseComplete.AddListener(store.OnPurchaseCompleted);
         }
-        global::Build.Button("storePageHide", storePage.transform, settings.storePageHide);
-        var success = global::Build.Obj("NotificationSuccessPanel", storePage.transform);
+        Make.Button("storePageHide", storePage.transform, settings.storePageHide);
+        var success = Make.Obj("NotificationSuccessPanel", storePage.transform);
         success.SetActive(false);
         store.notificationSuccessPanel = success;
-        store.notificationTextUI = global::Build.Text("NotificationText", success.transform);
-        store.successcoinsTextUI = global::Build.Text("SuccessCoinsText", success.transform);
-        global::Build.Button("closeNotif", success.transform, store.closeNotif);
+        store.notificationTextUI = Make.Text("NotificationText", success.transform);
+        store.successcoinsTextUI = Make.Text("SuccessCoinsText", success.transform);
+        Make.Button("closeNotif", success.transform, store.closeNotif);
 
-        var characterPage = global::Build.Obj("CharacterPage", pages);
+        var characterPage = Make.Obj("CharacterPage", pages);
         characterPage.Add<Animator>();
         settings.characterPage = characterPage;
         choose.characterName = new[] { "Warlord", "Knight", "Archer", "Mage" };
         choose.priceCharacter = new[] { "Owned", "1000", "5000", "10000" };
-        choose.nameText = global::Build.Text("CharacterName", characterPage.transform, choose.characterName[0]);
-        choose.priceText = global::Build.Text("CharacterPrice", characterPage.transform, choose.priceCharacter[0]);
+        choose.nameText = Make.Text("CharacterName", characterPage.transform, choose.characterName[0]);
+        choose.priceText = Make.Text("CharacterPrice", characterPage.transform, choose.priceCharacter[0]);
         choose.Characters = new GameObject[4];
         choose.characterButton = new GameObject[4];
         choose.buyButton = new GameObject[4];
         for (int i = 0; i < 4; i++)
         {
             int index = i;
-            global::Build.Button("chooseCharacter" + i, characterPage.transform, () => choose.chooseCharacter(index));
+            Make.Button("chooseCharacter" + i, characterPage.transform, () => choose.chooseCharacter(index));
             choose.Characters[i] = Character(i);
-            choose.characterButton[i] = global::Build.Image("CharacterButton" + i, characterPage.transform).gameObject;
+            choose.characterButton[i] = Make.Image("CharacterButton" + i, characterPage.transform).gameObject;
             choose.characterButton[i].SetActive(i == 0);
-            choose.buyButton[i] = global::Build.Image("BuyButton" + i, characterPage.transform).gameObject;
+            choose.buyButton[i] = Make.Image("BuyButton" + i, characterPage.transform).gameObject;
             choose.buyButton[i].SetActive(false);
         }
 
@@ -133,32 +134,32 @@ public static class GameMenuScene
         loading.LoadingSceneTutorial = "Tutorial";
         loading.leftSideUi = left;
         loading.rightSideUi = right;
-        loading.loadingBackground = global::Build.Obj("LoadingBackground", canvas.transform);
+        loading.loadingBackground = Make.Obj("LoadingBackground", canvas.transform);
         loading.loadingBackground.Add<Animator>();
-        loading.sliderBar = global::Build.Obj("LoadingBar", canvas.transform).Add<Slider>();
-        loading.loadingText = global::Build.Text("LoadingText", canvas.transform);
-        loading.backsound = global::Build.Obj("BackSound");
-        loading.backsound.Sound(global::Build.Clip("menuMusic", 60f), playOnAwake: true).loop = true;
+        loading.sliderBar = Make.Obj("LoadingBar", canvas.transform).Add<Slider>();
+        loading.loadingText = Make.Text("LoadingText", canvas.transform);
+        loading.backsound = Make.Obj("BackSound");
+        loading.backsound.Sound(Make.Clip("menuMusic", 60f), playOnAwake: true).loop = true;
         loading.fadeOutSoundTimer = 100f;
-        loading.startGameSound = global::Build.Obj("StartGameSound");
-        loading.startGameSound.Sound(global::Build.Clip("startGame", 1f));
+        loading.startGameSound = Make.Obj("StartGameSound");
+        loading.startGameSound.Sound(Make.Clip("startGame", 1f));
 
-        var rate = global::Build.Obj("RateUsPanel", canvas.transform);
+        var rate = Make.Obj("RateUsPanel", canvas.transform);
         rateUs.RateUsPanelUI = rate;
-        global::Build.Button("giveRate", rate.transform, rateUs.giveRate);
-        global::Build.Button("cancelRate", rate.transform, rateUs.cancelRate);
+        Make.Button("giveRate", rate.transform, rateUs.giveRate);
+        Make.Button("cancelRate", rate.transform, rateUs.cancelRate);
 
-        language.region = global::Build.Text("Region", canvas.transform);
+        language.region = Make.Text("Region", canvas.transform);
 
         LeaderboardUi.Build(canvas.transform);
 
-        AddClickSounds(canvas.transform, global::Build.Clip("click", 0.2f), effectGroup);
+        AddClickSounds(canvas.transform, Make.Clip("click", 0.2f), effectGroup);
     }
 
     /// <summary>A volume slider in decibels, named after the handler it calls.</summary>
     static GameObject Volume(string name, Transform parent, UnityAction<float> onValueChanged)
     {
-        var slider = global::Build.Obj(name, parent).Add<Slider>();
+        var slider = Make.Obj(name, parent).Add<Slider>();
         slider.minValue = -80f;
         slider.maxValue = 0f;
         slider.onValueChanged.AddListener(onValueChanged);
@@ -168,21 +169,21 @@ public static class GameMenuScene
     /// <summary>A level button: child 0 the clickable image that stores the level and loads, 1 an image, 2 the label.</summary>
     static GameObject Level(int level, string handler, UnityAction<int> open, LoadingBarScript loading, Transform parent)
     {
-        var holder = global::Build.Obj("Level" + level, parent);
-        global::Build.Button(handler, holder.transform, () => open(level)).onClick.AddListener(loading.goLoading);
-        global::Build.Image("Icon", holder.transform);
-        global::Build.Text("Label", holder.transform, "Level " + level);
+        var holder = Make.Obj("Level" + level, parent);
+        Make.Button(handler, holder.transform, () => open(level)).onClick.AddListener(loading.goLoading);
+        Make.Image("Icon", holder.transform);
+        Make.Text("Label", holder.transform, "Level " + level);
         return holder;
     }
 
     /// <summary>A character preview prefab that turns by itself and by mouse drag, with its two children.</summary>
     static GameObject Character(int index)
     {
-        var character = global::Build.Prefab("Character" + index);
+        var character = Make.Prefab("Character" + index);
         character.Add<characterDisplay>();
         character.Box(new Vector3(1, 2, 1));
-        global::Build.Obj("Cover", character.transform);
-        global::Build.Obj("Model", character.transform).SetActive(false);
+        Make.Obj("Cover", character.transform);
+        Make.Obj("Model", character.transform).SetActive(false);
         return character;
     }
 

@@ -1,6 +1,6 @@
 // Stand-in for the game's leaderboard web server (its PHP pages), on this machine: not the game's server, a plain
 // HTTP server that keeps its users in memory while it runs. It answers by the last segment of the path, so the
-// scripts' own paths (such as /angrywarlord/_db/leaderboard.php) reach it through the GAME_SERVER setting.
+// scripts' own paths (such as /_db/leaderboard.php) reach it through the GAME_SERVER setting.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
