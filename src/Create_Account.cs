@@ -95,6 +95,7 @@ public class Create_Account : MonoBehaviour
         }
         if (www.error != null)
         {
+            connection = false;
             Debug.Log("Offline");
         }
         else

@@ -30,12 +30,14 @@ public class LanguageManager : MonoBehaviour
         if (maxWait < 1)
         {
             print("Timed out");
+            Input.location.Stop();
             yield break;
         }
 
         if (Input.location.status == LocationServiceStatus.Failed)
         {
             print("Unable to determine device location");
+            Input.location.Stop();
             yield break;
         }
 

@@ -56,13 +56,14 @@ public class LeaderboardManager : MonoBehaviour
         inputWhereField = "username";
         
         LeaderboardPanel.SetActive(false);
+        URLBaseGet = domain + "/leaderboard.php";
+        URLBaseUpdate = domain + "/update_leaderboard.php";
+        GetBestDistance = PlayerPrefs.GetInt("BEST_DISTANCE");
 
-        UpdateLeaderboard(NameUser.text, GetBestDistance, inputWhereField, inputWhereCondition);
+        UpdateLeaderboard(NameUser.text, GetBestDistance, inputWhereField, NameUser.text);
     }
     void Start()
     {
-        URLBaseGet = domain + "/leaderboard.php";
-        URLBaseUpdate = domain + "/update_leaderboard.php";
         StartCoroutine(GetDataLeaderboard(5f));
         
     }

@@ -112,11 +112,12 @@ public class LoadingBarScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets loadScene only after starting the fade and sound; called from a button, it does not
-    /// check loadScene, so a repeat press starts another load.
+    /// Sets loadScene after starting the fade and sound; a press while a load is under way does
+    /// nothing.
     /// </summary>
     public void goLoading()
     {
+        if (loadScene) return;
         fadeOutSound = true;
 
         animation();
@@ -137,6 +138,7 @@ public class LoadingBarScript : MonoBehaviour
 
     public void goTutorial()
     {
+        if (loadScene) return;
         fadeOutSound = true;
 
         animation();

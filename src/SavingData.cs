@@ -188,13 +188,13 @@ public class SavingData : MonoBehaviour
                 }
             }
 
-            // Only child 0 is brightened here; children 1 and 2 of the last button keep the dimmed
-            // colour set by the earlier loops.
             if (PlayerPrefs.GetInt("LAST_LEVEL") >= 30)
             {
                 lastCheckPoint.GetComponent<TextMeshProUGUI>().text = "Last Game";
                 buttonsLevel[5].transform.GetChild(0).gameObject.GetComponent<Button>().enabled = true;
                 buttonsLevel[5].transform.GetChild(0).gameObject.GetComponent<Image>().color = new Color(1, 1, 1, 1);
+                buttonsLevel[5].transform.GetChild(1).gameObject.GetComponent<Image>().color = new Color(1, 1, 1, 1);
+                buttonsLevel[5].transform.GetChild(2).gameObject.GetComponent<TextMeshProUGUI>().color = new Color(1, 1, 1, 1);
             }
 
         }

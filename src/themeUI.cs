@@ -32,14 +32,14 @@ public class themeUI : MonoBehaviour
     IEnumerator ChangeColorAfterTime(float delayTime)
     {
         // Start with a random color
-        Color currentBgColor = backgroundColors[Random.Range(0, bankColors.Length)];
+        Color currentBgColor = backgroundColors[Random.Range(0, backgroundColors.Count)];
 
         background.color = currentBgColor;
 
         while (true)
         {
             // Change color at the specified interval
-            Color nextBgColor = backgroundColors[Random.Range(0, bankColors.Length)];
+            Color nextBgColor = backgroundColors[Random.Range(0, backgroundColors.Count)];
 
 
             for (float t = 0; t < delayTime; t += Time.deltaTime)

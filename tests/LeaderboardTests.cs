@@ -84,6 +84,8 @@ public class LeaderboardTests : IDisposable
         PlayerPrefs.SetString("USERNAME", "Alice");
         PlayerPrefs.SetInt("BEST_DISTANCE", 250);
         Play.Start("GameMenu");
+        // The menu sends the saved best distance as it opens.
+        Assert.True(Play.Until(() => Board().Contains("username:Alice|bestdistance:250;"), 120));
 
         Assert.Contains("loadingText: Wait a sec...", Play.Run("wait 2", "click showLeaderboard", "show"));
         string shown = Play.Run("wait 300", "show");
