@@ -102,9 +102,9 @@ public class BirdMotor : MonoBehaviour
             }
 
 
-            // The marker's x is pinned to 0 and its depth to the camera, so only the bird's height
-            // moves it. The result is in screen pixels.
-            Vector3 redTargetPos = new Vector3(0, transform.position.y, Camera.main.transform.position.z);
+            // The marker's x is pinned to 0, so it shows the bird's height at the bird's depth. The
+            // result is in screen pixels.
+            Vector3 redTargetPos = new Vector3(0, transform.position.y, transform.position.z);
 
             newRedTarget.transform.position = Camera.main.WorldToScreenPoint(redTargetPos);
            
@@ -137,6 +137,8 @@ public class BirdMotor : MonoBehaviour
         if(other.gameObject.tag == "Shield")
         {           
              Instantiate(deadEffect, transform.position, Quaternion.identity);
+            Destroy(newRedTarget);
+            Destroy(getNotifObj);
             Destroy(gameObject);
         }
 

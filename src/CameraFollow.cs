@@ -65,7 +65,7 @@ public class CameraFollow : MonoBehaviour
 
 
         // Re-armed every frame from level 1, so the block below keeps zoom at 35 and posZ at its
-        // level target once they are reached.
+        // level target once they are reached; on level 11 the fly view takes its place.
         if (gmScript.dificultLevel >= 1)
         {
             zoomOut = true;
@@ -83,10 +83,11 @@ public class CameraFollow : MonoBehaviour
             if (zoom >= 38 && posZ >= 6)
             {
                 zoom = 38;
+                posZ = 6;
                 flyScreen = false;
             }
         }
-        if (zoomOut)
+        else if (zoomOut)
         {
             zoom += zoomAmount * Time.deltaTime;
             posZ += zoomAmount * Time.deltaTime;

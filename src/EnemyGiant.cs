@@ -129,6 +129,7 @@ public class EnemyGiant : MonoBehaviour
         var pointEffect = Instantiate(bublePoint, transform.position + bublePointOffsetPos, Quaternion.identity);
         pointEffect.transform.GetChild(0).transform.GetChild(0).transform.gameObject.GetComponent<TextMeshPro>().text = "+" + pointHelmet.ToString();
         Destroy(pointEffect, 2f);
+        Destroy(getNotifObj);
         Destroy(gameObject);
     }
     public void OnTriggerEnter(Collider other)

@@ -108,6 +108,9 @@ public class EnemySpawn : MonoBehaviour
         spawnBirdPos = new Vector3(0, 0, playerTransform.position.z + (longDistance + 10f));
 
         spawnEndWallPos = new Vector3(0, 0f, playerTransform.position.z + (longDistance + 12f));
+        // A wave is spawned within one frame, so each wave spreads out from its own line.
+        newposspikeZ = 0;
+        newposCloudZ = 0;
 
 
         // The OK button is wired up only after a short delay. Time runs at 0.05 scale while the
@@ -553,7 +556,8 @@ public class EnemySpawn : MonoBehaviour
     }
     /// <summary>
     /// Each spike is placed newposspikeZ beyond the spike line. That value grows by 1 to 9 per
-    /// spike, so a burst spreads out along z instead of stacking in one place.
+    /// spike, so a burst spreads out along z instead of stacking in one place; Update sets it back
+    /// to 0 every frame.
     /// </summary>
     public void spawnSpike(int amountSpike)
     {
@@ -561,7 +565,6 @@ public class EnemySpawn : MonoBehaviour
         h = Instantiate(spikeToSpawn, spawnSpikePos, Quaternion.identity);
         Vector3 v = new Vector3(0, -1.6f, spawnSpikePos.z);
         h.transform.position = v + Vector3.forward * newposspikeZ;
-        // The offset is never reset, so gaps carry over from one wave to the next.
         newposspikeZ += Random.Range(1.0f, 9.0f);
     }
     /// <summary>

@@ -365,9 +365,8 @@ public class GameManager: MonoBehaviour {
         {
             timeDeadEffect += Time.deltaTime;
 
-            // The shake and the death effects fire on every frame during the first 0.1 seconds,
-            // not just once.
-            if (timeDeadEffect < 0.1f)
+            // The shake and the death effects fire once, in the frame that hides the run's UI.
+            if (timeDeadEffect < 0.1f && gamePlayUi.activeSelf)
             {
                 StartCoroutine(cameraShake.Shake(.3f, .3f));
                 gamePlayUi.gameObject.SetActive(false);
@@ -957,9 +956,8 @@ public class GameManager: MonoBehaviour {
             distanceToNextLevel += (180);
         }
         
-        // This condition holds for every level, so jumps are reset to 2 plus countFly on each
-        // level-up.
-        if (dificultLevel >= 10 || dificultLevel <= 19)
+        // Levels 10 to 19 reset the jumps to 2 plus countFly on each level-up.
+        if (dificultLevel >= 10 && dificultLevel <= 19)
         {
             _player.max_jump = 2;
             _player.countFly = _player.canFly;
@@ -976,7 +974,7 @@ public class GameManager: MonoBehaviour {
             distanceToNextLevel += (400);
         }
 
-        if (dificultLevel >= 26 && dificultLevel <= 30)
+        if (dificultLevel >= 26)
         {
             distanceToNextLevel += (500);
         }

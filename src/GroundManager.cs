@@ -77,12 +77,10 @@ public class GroundManager : MonoBehaviour {
 			activeTiles.Add (go);
 		} else {
 		
-			// The easy and medium pickers return indices sized to their own arrays, but the tile
-			// is taken from groundPrefabs, so groundPrefabs must be at least as long as either of
-			// them.
+			// Random tiles come from the pool of the level: easy, medium, then groundPrefabs.
 			if (level <= 4) {
 				if ( prefabsIndex == -1) {
-					go = Instantiate (groundPrefabs [RandomGroundIndexEasyLevel ()]) as GameObject;
+					go = Instantiate (groundPrefabsEasy [RandomGroundIndexEasyLevel ()]) as GameObject;
 				} else {
 					go = Instantiate (groundPrefabs [prefabsIndex]) as GameObject;
 					go.transform.SetParent (transform);
@@ -94,7 +92,7 @@ public class GroundManager : MonoBehaviour {
 			}
 			if (level >= 5 && level <= 9 ) {
 				if ( prefabsIndex == -1) {
-					go = Instantiate (groundPrefabs [RandomGroundIndexMediumLevel()]) as GameObject;
+					go = Instantiate (groundPrefabsMedium [RandomGroundIndexMediumLevel()]) as GameObject;
 				} else {
 					go = Instantiate (groundPrefabs [prefabsIndex]) as GameObject;
 					go.transform.SetParent (transform);

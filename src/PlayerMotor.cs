@@ -266,10 +266,10 @@ public class PlayerMotor : MonoBehaviour {
 			Jump();
 		}
 
-		// A fixed 0.001 per frame, so a full charge takes 1000 frames, about 17 seconds at 60 fps.
+		// 0.06 per second of game time, so a full charge takes about 17 seconds.
 		if(autoFillUltimate)
 		{
-			coolDownUltimate += Mathf.Abs(0.001f); 
+			coolDownUltimate += Mathf.Abs(0.06f * Time.deltaTime); 
 		}
 
 		countDownUltimateUI.fillAmount = coolDownUltimate;
@@ -289,15 +289,15 @@ public class PlayerMotor : MonoBehaviour {
 		    transform.GetChild(7).gameObject.SetActive(false);
 		}
 
-		// While the ultimate runs, one enemy per frame is struck for a coin; it is destroyed only
-		// once 0.1 s have passed, so earlier frames strike the same enemy again.
+		// Once 0.1 s of the ultimate have passed, one enemy per frame is struck for a coin and
+		// destroyed.
 		if (ultimate)
 		{
 			timerUltimate += Mathf.Abs(Time.deltaTime);
 
 			coolDownUltimate = 0;
 			GameObject enemy = GameObject.FindGameObjectWithTag("Enemy");
-			if (enemy != null)
+			if (enemy != null && timerUltimate >= 0.1f)
 			{
 				int poinUltimate = 1;
 				gmScript.countCoin += poinUltimate;

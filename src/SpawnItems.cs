@@ -25,6 +25,7 @@ public class SpawnItems : MonoBehaviour {
 		_player = player.GetComponent<PlayerMotor>();
 		playerTransform = GameObject.FindGameObjectWithTag("Player").transform;
 		gmScript = GetComponent<GameManager>();
+		timeSpawn = Random.Range(minTimeSpawn, maxTimeSpawn);
 	}
 	
 	// Update is called once per frame
@@ -36,7 +37,6 @@ public class SpawnItems : MonoBehaviour {
         if (gmScript.dificultLevel <= 30)
         {
 			spawnTimer += Time.deltaTime;
-			timeSpawn = Random.Range(minTimeSpawn, maxTimeSpawn);
 			spawnPosShield = new Vector3(0,playerTransform.position.y+7f, playerTransform.position.z+ longDistance+3);
 			if (spawnTimer >= timeSpawn)
 			{
@@ -46,6 +46,7 @@ public class SpawnItems : MonoBehaviour {
 					spawnShield(shieldAmount);
 				}
 				spawnTimer = 0;
+				timeSpawn = Random.Range(minTimeSpawn, maxTimeSpawn);
 			}
 		}
 

@@ -28,6 +28,9 @@ public class TutorialButtonUltimate : MonoBehaviour {
 
     public void OnTriggerExit(Collider other)
     {
+        if (other.gameObject.tag == "Player")
+        {
             Time.timeScale = 1.0f;
+        }
     }
 }

@@ -13,7 +13,7 @@ public class GamePlayRulesTests
     [InlineData("Normal", 10, 825, 1185)]
     [InlineData("Normal", 20, 4465, 4865)]
     [InlineData("Normal", 25, 6465, 6965)]
-    [InlineData("Normal", 30, 9065, 9065)]
+    [InlineData("Normal", 30, 9065, 9565)]
     public void Level_RisesAtItsThreshold_WhichGrowsByTheNewLevelsGap(string comeBack, int level, float threshold, float next)
     {
         Begin(comeBack, level);
@@ -24,7 +24,7 @@ public class GamePlayRulesTests
         Assert.True(Manager.countDistance >= threshold);
         Assert.Equal(next, Manager.distanceToNextLevel);
         Play.Run("wait 3");
-        Assert.Equal(start < 30 ? start + 1 : start + 4, Manager.dificultLevel);
+        Assert.Equal(start + 1, Manager.dificultLevel);
         Assert.Equal(0, Host.Exceptions);
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -59,20 +60,145 @@ public class GamePlayTests
     internal static bool Grounded => Runner.controller.isGrounded;
 
     /// <summary>
-    /// Plays on until the condition or the frames run out, as a player would: hops spikes and pits (again before
-    /// landing on one) and double-jumps onto giants' heads, the flying jump in the air just before it meets one.
+    /// Plays on until the condition or the frames run out, as a player would: each frame it looks 100 frames ahead
+    /// (Ahead) and presses W only when running on without a press, or with one or two later presses, would meet a
+    /// spike, a pit or a giant's body. With stomp, passing over a giant counts only when the flying jump kills it.
     /// </summary>
-    internal static bool Survive(Func<bool> until, int frames)
+    internal static bool Survive(Func<bool> until, int frames, bool stomp = false, bool birds = true)
     {
+        var heavy = false;
+        var last = new Dictionary<GameObject, float>();
         for (int i = 0; i < frames && !until() && !Runner.died; i++)
         {
-            float speed = Runner.speed, vy = Runner.moveVector.y, giant = Gap("Giant") - 1.5f;
-            float trap = Math.Min(Gap("Spike"), Gap("GroundPit", -3)) - 1.5f;
-            bool jump = Grounded ? giant < 0.8f * (speed + 2.5f) || trap < speed / 10
-                : giant < 0.15f * (speed + 2.5f) && vy < 12 || vy < -6 && trap < speed * 0.35f;
-            Play.Run(jump ? "key W" : "wait 1");
+            var ahead = new Ahead(last, stomp, birds);
+            heavy &= Runner.currentJump != 0;
+            var now = new Body
+            {
+                y = Runner.transform.position.y, vy = Runner.moveVector.y, force = Runner.jumpForce,
+                jumps = Runner.currentJump, heavy = heavy, shot = Runner.shotGiant,
+            };
+            int run = ahead.Lasts(now, false, 2);
+            Play.Run(run < Ahead.Horizon && ahead.Lasts(now, true, 2) > run ? "key W" : "wait 1");
+            heavy |= ahead.Level9 && Runner.transform.position.y > 5 && Runner.currentJump == 2;
         }
         return until();
+    }
+
+    /// <summary>The runner's height and jump state, as PlayerMotor keeps them.</summary>
+    internal struct Body
+    {
+        public float z, y, vy, force;
+        public int jumps, killed;
+        public bool heavy, shot;
+    }
+
+    /// <summary>
+    /// What lies ahead of the runner (spikes and pit gaps stand, giants walk at it) and how it jumps on this level, by
+    /// PlayerMotor's rules: two jumps of 11 then one of 13 up to level 9 (or in a cloud), then fall four times as fast
+    /// above 5; up to max_jump jumps on 10-19, of force 5 from the third on; any number on 20-30 or with wings.
+    /// </summary>
+    internal sealed class Ahead
+    {
+        public const int Horizon = 100;
+        readonly List<float> spikes = new(), pits = new(), giants = new(), walks = new();
+        readonly List<(float z, float y, float speed)> swords = new();
+        readonly float[] speeds = new float[Horizon + 1];
+        // Frames of game time: under slowed time the player still looks a game-time second and more ahead.
+        readonly float dt = 1f / 60, baseForce = Runner.currentJumpforce;
+        readonly int most = Runner.max_jump;
+        readonly bool stomp, low, free;
+        public readonly bool Level9;
+
+        public Ahead(Dictionary<GameObject, float> last, bool stomp, bool birds)
+        {
+            this.stomp = stomp;
+            int level = Manager.dificultLevel;
+            // The speed: a power's or a cloud's until its time is up, then the level's, which rises at the level-up.
+            float perFrame = Manager.pos * level / 200, left = Runner.attackFly ? Runner.getFlyTimer
+                : Runner.SSActive ? Runner.superSpeedTimer : Runner.FlySkillItem ? Runner.itemFlyTimer : 0;
+            int up = Manager.countPaused || perFrame <= 0 ? int.MaxValue : (int)Math.Ceiling((Manager.distanceToNextLevel - Manager.countDistance) / perFrame);
+            for (int t = 0; t <= Horizon; t++)
+                speeds[t] = (t + 1) * dt <= left ? Runner.speed : Math.Min(8 + (level + (t >= up ? 1 : 0) - 1) / 2, 13);
+            low = (level <= 9 || level >= 31 || Runner.attackFly) && !Runner.FlySkillItem;
+            free = !low && !Runner.attackFly && (level >= 20 || Runner.FlySkillItem);
+            Level9 = level <= 9 && !Runner.FlySkillItem;
+            foreach (var g in Host.ActiveObjects().Where(g => g.transform.parent == null))
+            {
+                float d = g.transform.position.z - Z;
+                if (d < -3 || d > 60) continue;
+                if (g.name == "Spike(Clone)") spikes.Add(d);
+                else if (g.name == "GroundPit(Clone)") pits.Add(d - 3);
+                else if (g.name == "Giant(Clone)")
+                {
+                    giants.Add(d);
+                    walks.Add(last.TryGetValue(g, out var before) && Time.deltaTime > 0 ? (before - g.transform.position.z) / Time.deltaTime : 3);
+                    last[g] = g.transform.position.z;
+                }
+                else if (birds && g.name == "FlyingSword(Clone)") swords.Add((d, g.transform.position.y, g.GetComponent<BirdMotor>().speed));
+            }
+        }
+
+        /// <summary>
+        /// The frame (of Horizon) up to which the body lasts from frame t, pressing or not now, with at best up to that
+        /// many more presses later.
+        /// </summary>
+        public int Lasts(Body b, bool press, int more, int t = 0)
+        {
+            if (!Step(ref b, press, t++)) return t - 1;
+            var start = b;
+            int from = t;
+            while (t < Horizon && Step(ref b, false, t)) t++;
+            if (t == Horizon || more == 0) return t;
+            int best = t, u = from;
+            for (int k = from + 2; k < Horizon && best < Horizon; k += 3)
+            {
+                while (u < k && Step(ref start, false, u)) u++;
+                if (u < k) break;
+                best = Math.Max(best, Lasts(start, true, more - 1, k));
+            }
+            return best;
+        }
+
+        /// <summary>One frame of PlayerMotor.Update with the press, then the hazards; false when the runner dies.</summary>
+        bool Step(ref Body b, bool press, int t)
+        {
+            b.vy -= 9.81f * (b.heavy ? 4 : 2) * dt;
+            float before = b.y;
+            b.y += b.vy * dt;
+            float z = b.z += speeds[t] * dt;
+            bool grounded = b.vy <= 0 && before >= -0.05f && b.y <= 0 && !pits.Any(p => z >= p + 0.5f && z <= p + 5.5f);
+            if (grounded) b.y = 0;
+            if (press && (free || b.jumps < (low ? 2 : most)))
+            {
+                b.vy = b.force;
+                b.jumps++;
+                if (!low && b.jumps >= 2) b.force = 5;
+                if (free && b.jumps >= 2) b.jumps = 2;
+            }
+            if (grounded)
+            {
+                b.jumps = 0;
+                b.force = baseForce;
+                b.heavy = false;
+            }
+            if (Level9)
+            {
+                b.heavy |= b.y > 5 && b.jumps == 2;
+                b.force = b.jumps == 1 ? 13 : 11;
+            }
+            if (b.vy > 0 && b.jumps == 1) b.shot = false;
+            if (b.vy > 0 && b.jumps == 2) b.shot = true;
+            if (b.y < -0.3f || b.y < 1 && spikes.Any(s => Math.Abs(z - s) < 1)) return false;
+            foreach (var (at, height, speed) in swords)
+                if (Math.Abs(z - at + speed * dt * (t + 1)) < 1.5f && Math.Abs(b.y - height) < 1.75f) return false;
+            for (int i = 0; i < giants.Count; i++)
+            {
+                if ((b.killed & 1 << i) != 0 || Math.Abs(z - giants[i] + walks[i] * dt * (t + 1)) >= 1.5f) continue;
+                if (b.y < 3.5f || stomp && !b.shot) return false;
+                if (b.shot) b.killed |= 1 << i;
+            }
+            return true;
+        }
     }
 
     [Fact]
@@ -97,6 +223,12 @@ public class GamePlayTests
         Assert.True(Source("MusicTheme").isPlaying && Source("Sounds").isPlaying);
         Assert.Equal("Run", Source("Sounds").clip.name);
         Assert.Equal(2, Source("LevelNotification").plays);
+
+        // On level 11 the camera takes the wider fly view and keeps its place behind the runner.
+        Begin("BuyBack", 11);
+        Play.Run("wait 120");
+        Assert.Equal(38, Camera.main.fieldOfView);
+        Assert.InRange(Camera.main.transform.position.z, Z - 8, Z);
         Assert.Equal(0, Host.Exceptions);
     }
 
@@ -149,7 +281,7 @@ public class GamePlayTests
         Play.Until(() => Gap("Giant") < 60, 60);
         var giant = GameObject.Find("Giant(Clone)");
         // The flying jump onto its head kills it.
-        Assert.True(Survive(() => giant == null, 900));
+        Assert.True(Survive(() => giant == null, 900, stomp: true));
         Assert.False(Runner.died);
         Assert.True(PointShown("+2"));
         Assert.Equal(0, Host.Exceptions);
@@ -158,9 +290,9 @@ public class GamePlayTests
     [Fact]
     public void G5_Traps()
     {
-        // The runner hops what it meets until a spike is near, then runs into it.
-        Begin("BuyBack", 3);
-        Survive(() => Gap("Spike") < 6 && Gap("Giant") > 30 && Grounded, 2000);
+        // The runner hops what it meets until a spike is near, with no giant before it, then runs into it.
+        Begin("BuyBack", 16);
+        Survive(() => Gap("Spike") < 6 && Gap("Giant") > Gap("Spike") + 3 && Grounded, 2000);
         Assert.True(Play.Until(() => Runner.died, 60));
         Assert.InRange(Gap("Spike"), -1, 1);
 
@@ -170,17 +302,35 @@ public class GamePlayTests
         Assert.False(Runner.died);
         Assert.True(Play.Until(() => Runner.died, 60));
         Assert.Equal(1, Time.timeScale);
+
+        // Every wave of 10 to 14 spikes starts at the spike line, 41 ahead, however many came before.
+        Begin("Normal", 20);
+        WavesStartAtTheirLine("Spike(Clone)", 41);
         Assert.Equal(0, Host.Exceptions);
+    }
+
+    /// <summary>Plays on through two new waves of the hazard so named, each of which must start at its line ahead.</summary>
+    static void WavesStartAtTheirLine(string name, float line)
+    {
+        var seen = Host.ActiveObjects().Where(g => g.name == name).ToList();
+        for (int wave = 0; wave < 2; wave++)
+        {
+            Assert.True(Survive(() => Host.ActiveObjects().Any(g => g.name == name && !seen.Contains(g)), 1200));
+            var fresh = Host.ActiveObjects().Where(g => g.name == name && !seen.Contains(g)).ToList();
+            Assert.InRange(fresh.Min(g => g.transform.position.z) - Z, line - 1, line + 1);
+            seen.AddRange(fresh);
+        }
     }
 
     [Fact]
     public void G6_FlyingSwords()
     {
-        Begin("Normal", 5);
+        Begin("Normal", 20);
         Assert.True(Survive(() => Gap("FlyingSword") < 100, 1500));
-        Assert.Contains(Children(GameObject.FindWithTag("GamePlay").transform), t => t.name == "RedTarget(Clone)");
+        var marker = Children(GameObject.FindWithTag("GamePlay").transform).First(t => t.name == "RedTarget(Clone)");
+        Assert.InRange(marker.position.y, 0, Screen.height);
         Assert.EndsWith("m", Badge("NotifEnemies", "BirdIcon").Find("Distance").GetComponent<TMP_Text>().text);
-        Survive(() => Runner.died, 600);
+        Survive(() => Runner.died, 600, birds: false);
         Assert.True(Runner.died);
         Assert.True(Shown("Spark(Clone)"));
         Assert.Equal(0, Host.Exceptions);
@@ -199,6 +349,10 @@ public class GamePlayTests
         Survive(() => !Shown("StormCloudEffect"), 400);
         Assert.True(PointShown("-1"));
         Assert.False(Runner.attackFly);
+
+        // Every wave of clouds starts at the cloud line, 39 ahead, however many came before.
+        Begin("Normal", 20);
+        WavesStartAtTheirLine("BlackCloud(Clone)", 39);
         Assert.Equal(0, Host.Exceptions);
     }
 
@@ -229,10 +383,10 @@ public class GamePlayTests
     }
 
     [Theory]
-    [InlineData("Normal", 20, "Shield")]
-    [InlineData("BuyBack", 6, "Boot")]
+    [InlineData("BuyBack", 12, "Shield")]
+    [InlineData("BuyBack", 3, "Boot")]
     [InlineData("BuyBack", 6, "Wings")]
-    [InlineData("Normal", 10, "Thunder")]
+    [InlineData("BuyBack", 4, "Thunder")]
     public void G9_PowerUps(string comeBack, int level, string item)
     {
         Begin(comeBack, level);
@@ -245,6 +399,7 @@ public class GamePlayTests
         };
         float charge = 0;
         Assert.True(Survive(() => on() || (charge = Runner.coolDownUltimate) < 0, 1500));
+        var spike = Host.ActiveObjects().Where(g => g.name == "Spike(Clone)" && g.transform.position.z > Z).OrderBy(g => g.transform.position.z).FirstOrDefault();
         if (item == "Thunder")
         {
             Assert.Equal(charge + 0.1f + 0.001f, Runner.coolDownUltimate, 4);
@@ -267,9 +422,9 @@ public class GamePlayTests
         if (item == "Shield")
         {
             Assert.True(Shown("Shield"));
-            // Left alone, the runner meets the next spike; the shield breaks it first (spikes stay where they stand).
-            var spike = Host.ActiveObjects().Where(g => g.name == "Spike(Clone)" && g.transform.position.z > Z).OrderBy(g => g.transform.position.z).First();
-            Assert.True(Play.Until(() => spike == null, 120));
+            // Left alone, the runner met the next spike (spikes stay where they stand); the shield broke it first.
+            Assert.NotNull((object)spike);
+            Assert.True(spike == null);
             Assert.False(Runner.died);
         }
         Assert.True(Survive(() => !on(), 300));
@@ -293,7 +448,7 @@ public class GamePlayTests
         Assert.Equal(0, Runner.coolDownUltimate);
         Assert.True(Play.Until(() => Time.timeScale == 0.5f, 20));
         Assert.True(struck == null);
-        Assert.True(Manager.countCoin > coins);
+        Assert.Equal(coins + 1, Manager.countCoin);
         Assert.True(Shown("ThunderStrike(Clone)"));
         Assert.True(Play.Until(() => Time.timeScale == 1, 30));
         Assert.False(Shown("UltimateReady"));
