@@ -45,6 +45,7 @@ public class EnemySpawn : MonoBehaviour
     public GameObject cloudToSpawn;
     Vector3 spawnCloudPos;
     public float spawnTimerCloud;
+    float timeCloud;
     public int countCloud;
     float newposCloudZ;
 
@@ -83,6 +84,7 @@ public class EnemySpawn : MonoBehaviour
         _player = player.GetComponent<PlayerMotor>();
         playerTransform = GameObject.FindGameObjectWithTag("Player").transform;
         gmScript =  this.transform.GetComponent<GameManager>();
+        timeCloud = Random.Range(7, 20);
     }
 
     private void Update()
@@ -404,9 +406,8 @@ public class EnemySpawn : MonoBehaviour
             }
             if (gmScript.dificultLevel >= 15 && gmScript.dificultLevel <= 19)
             {
-                // The threshold is drawn again every frame. Lower values get more tries as the
-                // timer grows, so waves tend to come sooner than the 7 to 19 range suggests.
-                if (spawnTimerCloud >= Random.Range(7, 20))
+                // The threshold is drawn once per wave, from 7 to 19 seconds.
+                if (spawnTimerCloud >= timeCloud)
                 {
                     countCloud = Random.Range(3, 6);
                     for (int i = 0; i < countCloud; i++)
@@ -414,6 +415,7 @@ public class EnemySpawn : MonoBehaviour
                         spawnCloud(countCloud);
                     }
                     spawnTimerCloud = 0;
+                    timeCloud = Random.Range(7, 20);
                 }
                 if (spawnTimerGiant >= 6)
                 {
@@ -427,7 +429,7 @@ public class EnemySpawn : MonoBehaviour
             }
             if (gmScript.dificultLevel >= 20 && gmScript.dificultLevel <= 30)
             {
-                if (spawnTimerCloud >= Random.Range(7, 20))
+                if (spawnTimerCloud >= timeCloud)
                 {
                     countCloud = Random.Range(5, 10);
                     for (int i = 0; i < countCloud; i++)
@@ -435,6 +437,7 @@ public class EnemySpawn : MonoBehaviour
                         spawnCloud(countCloud);
                     }
                     spawnTimerCloud = 0;
+                    timeCloud = Random.Range(7, 20);
                 }
                 if (spawnTimerBird >= 8)
                 {

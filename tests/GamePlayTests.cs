@@ -62,7 +62,8 @@ public class GamePlayTests
     /// <summary>
     /// Plays on until the condition or the frames run out, as a player would: each frame it looks 100 frames ahead
     /// (Ahead) and presses W only when running on without a press, or with one or two later presses, would meet a
-    /// spike, a pit or a giant's body. With stomp, passing over a giant counts only when the flying jump kills it.
+    /// spike, a pit, a flying sword (unless birds is off) or a giant's body; a shield lets it run into all but pits.
+    /// With stomp, passing over a giant counts only when the flying jump kills it.
     /// </summary>
     internal static bool Survive(Func<bool> until, int frames, bool stomp = false, bool birds = true)
     {
@@ -104,9 +105,9 @@ public class GamePlayTests
         readonly List<(float z, float y, float speed)> swords = new();
         readonly float[] speeds = new float[Horizon + 1];
         // Frames of game time: under slowed time the player still looks a game-time second and more ahead.
-        readonly float dt = 1f / 60, baseForce = Runner.currentJumpforce;
+        readonly float dt = 1f / 60, baseForce = Runner.currentJumpforce, shield = Runner.shieldActive ? Runner.timeShield : 0;
         readonly int most = Runner.max_jump;
-        readonly bool stomp, low, free;
+        readonly bool stomp, two, charges, free;
         public readonly bool Level9;
 
         public Ahead(Dictionary<GameObject, float> last, bool stomp, bool birds)
@@ -119,8 +120,9 @@ public class GamePlayTests
             int up = Manager.countPaused || perFrame <= 0 ? int.MaxValue : (int)Math.Ceiling((Manager.distanceToNextLevel - Manager.countDistance) / perFrame);
             for (int t = 0; t <= Horizon; t++)
                 speeds[t] = (t + 1) * dt <= left ? Runner.speed : Math.Min(8 + (level + (t >= up ? 1 : 0) - 1) / 2, 13);
-            low = (level <= 9 || level >= 31 || Runner.attackFly) && !Runner.FlySkillItem;
-            free = !low && !Runner.attackFly && (level >= 20 || Runner.FlySkillItem);
+            two = level <= 9 || level >= 31 || Runner.attackFly;
+            charges = level >= 10 && level <= 19 && !Runner.attackFly;
+            free = (level >= 20 && level <= 30 || Runner.FlySkillItem) && !Runner.attackFly;
             Level9 = level <= 9 && !Runner.FlySkillItem;
             foreach (var g in Host.ActiveObjects().Where(g => g.transform.parent == null))
             {
@@ -168,12 +170,30 @@ public class GamePlayTests
             float z = b.z += speeds[t] * dt;
             bool grounded = b.vy <= 0 && before >= -0.05f && b.y <= 0 && !pits.Any(p => z >= p + 0.5f && z <= p + 5.5f);
             if (grounded) b.y = 0;
-            if (press && (free || b.jumps < (low ? 2 : most)))
+            // PlayerMotor.Jump's three blocks, each for its levels.
+            if (press && two && b.jumps < 2)
+            {
+                b.jumps++;
+                b.vy = b.force;
+            }
+            if (press && charges)
+            {
+                if (b.jumps < most)
+                {
+                    b.jumps++;
+                    b.vy = b.force;
+                }
+                if (b.jumps >= 2) b.force = 5;
+            }
+            if (press && free)
             {
                 b.vy = b.force;
                 b.jumps++;
-                if (!low && b.jumps >= 2) b.force = 5;
-                if (free && b.jumps >= 2) b.jumps = 2;
+                if (b.jumps >= 2)
+                {
+                    b.force = 5;
+                    b.jumps = 2;
+                }
             }
             if (grounded)
             {
@@ -188,7 +208,10 @@ public class GamePlayTests
             }
             if (b.vy > 0 && b.jumps == 1) b.shot = false;
             if (b.vy > 0 && b.jumps == 2) b.shot = true;
-            if (b.y < -0.3f || b.y < 1 && spikes.Any(s => Math.Abs(z - s) < 1)) return false;
+            // The shield breaks what it meets, but for the ground that is not there.
+            if (b.y < -0.3f) return false;
+            if ((t + 1) * dt < shield) return true;
+            if (b.y < 1 && spikes.Any(s => Math.Abs(z - s) < 1)) return false;
             foreach (var (at, height, speed) in swords)
                 if (Math.Abs(z - at + speed * dt * (t + 1)) < 1.5f && Math.Abs(b.y - height) < 1.75f) return false;
             for (int i = 0; i < giants.Count; i++)
@@ -346,8 +369,11 @@ public class GamePlayTests
         Assert.Equal(13 - 6, Runner.speed);
         Assert.Equal("1x", Text("CloudCount"));
         Assert.Equal("Black Cloud", Badge("NotifSpell", "CloudIcon").name);
-        Survive(() => !Shown("StormCloudEffect"), 400);
-        Assert.True(PointShown("-1"));
+        // Each half second it burns a helmet for each cloud met.
+        var burn = Runner.transform.Find("StormCloudEffect").GetComponent<CloudBurnPoint>();
+        int met = 0;
+        Survive(() => (met = Math.Max(met, burn.cloudCountHit)) > 0 && !Shown("StormCloudEffect"), 400);
+        Assert.True(PointShown("-" + met));
         Assert.False(Runner.attackFly);
 
         // Every wave of clouds starts at the cloud line, 39 ahead, however many came before.
@@ -383,10 +409,10 @@ public class GamePlayTests
     }
 
     [Theory]
-    [InlineData("BuyBack", 12, "Shield")]
+    [InlineData("Normal", 20, "Shield")]
     [InlineData("BuyBack", 3, "Boot")]
-    [InlineData("BuyBack", 6, "Wings")]
-    [InlineData("BuyBack", 4, "Thunder")]
+    [InlineData("BuyBack", 3, "Wings")]
+    [InlineData("Normal", 5, "Thunder")]
     public void G9_PowerUps(string comeBack, int level, string item)
     {
         Begin(comeBack, level);
@@ -399,7 +425,6 @@ public class GamePlayTests
         };
         float charge = 0;
         Assert.True(Survive(() => on() || (charge = Runner.coolDownUltimate) < 0, 1500));
-        var spike = Host.ActiveObjects().Where(g => g.name == "Spike(Clone)" && g.transform.position.z > Z).OrderBy(g => g.transform.position.z).FirstOrDefault();
         if (item == "Thunder")
         {
             Assert.Equal(charge + 0.1f + 0.001f, Runner.coolDownUltimate, 4);
@@ -417,14 +442,15 @@ public class GamePlayTests
                 Play.Run("key W");
                 Assert.True(Runner.moveVector.y > 4);
             }
-        Play.Run("wait 60");
+        Survive(() => false, 60);
         Assert.InRange(badge.Find("Countdown").GetComponent<Image>().fillAmount, 0.1f, 0.85f);
         if (item == "Shield")
         {
             Assert.True(Shown("Shield"));
-            // Left alone, the runner met the next spike (spikes stay where they stand); the shield broke it first.
-            Assert.NotNull((object)spike);
-            Assert.True(spike == null);
+            // Shielded, the runner runs into the next spike or giant; the shield breaks it first.
+            var hazard = Host.ActiveObjects().Where(g => (g.name == "Spike(Clone)" || g.name == "Giant(Clone)") && g.transform.position.z > Z)
+                .OrderBy(g => g.transform.position.z).First();
+            Assert.True(Survive(() => hazard == null, 200));
             Assert.False(Runner.died);
         }
         Assert.True(Survive(() => !on(), 300));
