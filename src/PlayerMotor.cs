@@ -297,14 +297,14 @@ public class PlayerMotor : MonoBehaviour {
 
 			coolDownUltimate = 0;
 			GameObject enemy = GameObject.FindGameObjectWithTag("Enemy");
-			if (enemy != null && timerUltimate >= 0.1f)
+			if (enemy != null)
 			{
 				int poinUltimate = 1;
-				gmScript.countCoin += poinUltimate;
-				Vector3 posTreshlod = new Vector3(enemy.transform.position.x, 14, enemy.transform.position.z);
-				GameObject thunderEff = Instantiate(thunderEffect, posTreshlod, Quaternion.identity);
 				if (timerUltimate >= 0.1f)
 				{
+					gmScript.countCoin += poinUltimate;
+					Vector3 posTreshlod = new Vector3(enemy.transform.position.x, 14, enemy.transform.position.z);
+					GameObject thunderEff = Instantiate(thunderEffect, posTreshlod, Quaternion.identity);
 					Vector3 bubblepoint = new Vector3(2, 1, 0);
 					GameObject pointEffTest = Instantiate(bublePoint, enemy.transform.position + bubblepoint, Quaternion.identity);
 					pointEffTest.transform.GetChild(0).transform.GetChild(0).transform.gameObject.GetComponent<TextMeshPro>().text = "+" + poinUltimate.ToString();

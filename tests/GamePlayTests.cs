@@ -338,8 +338,8 @@ public class GamePlayTests
         var seen = Host.ActiveObjects().Where(g => g.name == name).ToList();
         for (int wave = 0; wave < 2; wave++)
         {
-            Assert.True(Survive(() => Host.ActiveObjects().Any(g => g.name == name && !seen.Contains(g)), 1200));
-            var fresh = Host.ActiveObjects().Where(g => g.name == name && !seen.Contains(g)).ToList();
+            System.Collections.Generic.List<GameObject> fresh = null;
+            Assert.True(Survive(() => (fresh = Host.ActiveObjects().Where(g => g.name == name && !seen.Contains(g)).ToList()).Count > 0, 1200));
             Assert.InRange(fresh.Min(g => g.transform.position.z) - Z, line - 1, line + 1);
             seen.AddRange(fresh);
         }
