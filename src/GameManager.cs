@@ -432,7 +432,7 @@ public class GameManager: MonoBehaviour {
             distanceText.text = Mathf.SmoothStep(countDistance, maxValue, t).ToString("0")  + "m";
         }
 
-        coins.text = Mathf.SmoothStep((float)countCoin, maxValue, t).ToString("0");
+        coins.text = Mathf.SmoothStep(countCoin, maxValue, t).ToString("0");
         levelText.text = "LEVEL " + dificultLevel.ToString();
 
         if (dificultLevel >= 10)

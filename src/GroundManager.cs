@@ -69,7 +69,7 @@ public class GroundManager : MonoBehaviour {
 
 		// From level 31 on, every tile is the final tile.
 		if (level >= 31) {
-			go = Instantiate (groundLastPrefabs) as GameObject;
+			go = Instantiate (groundLastPrefabs);
 			go.transform.SetParent (transform);
 			Vector3 objectPostion = new Vector3 (zPosition, go.transform.position.y + yPosition, go.transform.position.z);
 			go.transform.position = objectPostion + Vector3.forward * spawnZ;
@@ -80,9 +80,9 @@ public class GroundManager : MonoBehaviour {
 			// Random tiles come from the pool of the level: easy, medium, then groundPrefabs.
 			if (level <= 4) {
 				if ( prefabsIndex == -1) {
-					go = Instantiate (groundPrefabsEasy [RandomGroundIndexEasyLevel ()]) as GameObject;
+					go = Instantiate (groundPrefabsEasy [RandomGroundIndexEasyLevel ()]);
 				} else {
-					go = Instantiate (groundPrefabs [prefabsIndex]) as GameObject;
+					go = Instantiate (groundPrefabs [prefabsIndex]);
 					go.transform.SetParent (transform);
 				}
 				Vector3 objectPostion = new Vector3 (zPosition, go.transform.position.y + yPosition, go.transform.position.z);
@@ -92,9 +92,9 @@ public class GroundManager : MonoBehaviour {
 			}
 			if (level >= 5 && level <= 9 ) {
 				if ( prefabsIndex == -1) {
-					go = Instantiate (groundPrefabsMedium [RandomGroundIndexMediumLevel()]) as GameObject;
+					go = Instantiate (groundPrefabsMedium [RandomGroundIndexMediumLevel()]);
 				} else {
-					go = Instantiate (groundPrefabs [prefabsIndex]) as GameObject;
+					go = Instantiate (groundPrefabs [prefabsIndex]);
 					go.transform.SetParent (transform);
 				}
 				Vector3 objectPostion = new Vector3 (zPosition, go.transform.position.y + yPosition, go.transform.position.z);
@@ -105,9 +105,9 @@ public class GroundManager : MonoBehaviour {
 
 			if (level >= 10) {
 				if ( prefabsIndex == -1) {
-					go = Instantiate (groundPrefabs [RandomGroundIndex()]) as GameObject;
+					go = Instantiate (groundPrefabs [RandomGroundIndex()]);
 				} else {
-					go = Instantiate (groundPrefabs [prefabsIndex]) as GameObject;
+					go = Instantiate (groundPrefabs [prefabsIndex]);
 					go.transform.SetParent (transform);
 				}
 				Vector3 objectPostion = new Vector3 (zPosition, go.transform.position.y + yPosition, go.transform.position.z);

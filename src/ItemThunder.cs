@@ -27,12 +27,12 @@ public class ItemThunder : MonoBehaviour
             // Adds fillPower to the player's power meter on each pickup.
             other.gameObject.GetComponent<PlayerMotor>().coolDownUltimate += fillPower;
 
-            GameObject fireEffect = (GameObject)Instantiate(thunderEffect, transform.position, Quaternion.identity);
+            GameObject fireEffect = Instantiate(thunderEffect, transform.position, Quaternion.identity);
             // A random pitch between 0.8 and 1.5 keeps repeated pickups from sounding identical;
             // the effect prefab needs an AudioSource.
             fireEffect.gameObject.GetComponent<AudioSource>().pitch = Random.Range(0.8f, 1.5f);
 
-            GameObject fireHit = (GameObject)Instantiate(thunderEffect2, transform.position, transform.rotation);
+            GameObject fireHit = Instantiate(thunderEffect2, transform.position, transform.rotation);
 
             Destroy(fireEffect, 1f);
             // Destroys the pickup so it can be collected only once.

@@ -21,7 +21,7 @@ public class jumpDust : MonoBehaviour
         if(other.gameObject.tag == "Ground")
         {
             Debug.Log("jumpeffect");
-            GameObject jump = (GameObject)Instantiate(jumpEffect, transform.position, Quaternion.identity);
+            GameObject jump = Instantiate(jumpEffect, transform.position, Quaternion.identity);
         }
     }
 }
