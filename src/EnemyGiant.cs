@@ -124,7 +124,7 @@ public class EnemyGiant : MonoBehaviour
 
     public void Died()
     {
-        var boom = Instantiate(deadEffect, transform.position, Quaternion.identity);
+        Instantiate(deadEffect, transform.position, Quaternion.identity);
         gameManager.countCoin += pointHelmet;
         var pointEffect = Instantiate(bublePoint, transform.position + bublePointOffsetPos, Quaternion.identity);
         pointEffect.transform.GetChild(0).transform.GetChild(0).transform.gameObject.GetComponent<TextMeshPro>().text = "+" + pointHelmet.ToString();

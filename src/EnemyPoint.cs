@@ -31,8 +31,8 @@ public class EnemyPoint : MonoBehaviour
         if (Died)
         {
             gameManager.countCoin += pointHelmet;
-            var boom = Instantiate(deadEffect, transform.position, Quaternion.identity);
-            var soundBoom = Instantiate(deadSound, transform.position, Quaternion.identity);
+            Instantiate(deadEffect, transform.position, Quaternion.identity);
+            Instantiate(deadSound, transform.position, Quaternion.identity);
             var pointEffect = Instantiate(bublePoint, transform.position + bublePointOffsetPos, Quaternion.identity);
             pointEffect.transform.GetChild(0).transform.GetChild(0).transform.gameObject.GetComponent<TextMeshPro>().text = "+" + pointHelmet.ToString();
             Destroy(pointEffect, 2f);

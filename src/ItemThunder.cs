@@ -32,7 +32,7 @@ public class ItemThunder : MonoBehaviour
             // the effect prefab needs an AudioSource.
             fireEffect.gameObject.GetComponent<AudioSource>().pitch = Random.Range(0.8f, 1.5f);
 
-            GameObject fireHit = Instantiate(thunderEffect2, transform.position, transform.rotation);
+            Instantiate(thunderEffect2, transform.position, transform.rotation);
 
             Destroy(fireEffect, 1f);
             // Destroys the pickup so it can be collected only once.

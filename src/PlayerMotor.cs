@@ -203,7 +203,7 @@ public class PlayerMotor : MonoBehaviour {
 			animator.SetBool("jump", true);
 			if(transform.position.y <= -0.6f)
 			{
-				GameObject evt = Instantiate(jumpEffect, transform.position, Quaternion.identity);
+				Instantiate(jumpEffect, transform.position, Quaternion.identity);
 				speed = 0;
 				Time.timeScale = 1f;
 			}
@@ -304,13 +304,13 @@ public class PlayerMotor : MonoBehaviour {
 				{
 					gmScript.countCoin += poinUltimate;
 					Vector3 posTreshlod = new Vector3(enemy.transform.position.x, 14, enemy.transform.position.z);
-					GameObject thunderEff = Instantiate(thunderEffect, posTreshlod, Quaternion.identity);
+					Instantiate(thunderEffect, posTreshlod, Quaternion.identity);
 					Vector3 bubblepoint = new Vector3(2, 1, 0);
 					GameObject pointEffTest = Instantiate(bublePoint, enemy.transform.position + bubblepoint, Quaternion.identity);
 					pointEffTest.transform.GetChild(0).transform.GetChild(0).transform.gameObject.GetComponent<TextMeshPro>().text = "+" + poinUltimate.ToString();
 					Destroy(pointEffTest, 2f);
 
-					GameObject evt = Instantiate(jumpEffect, enemy.transform.position, Quaternion.identity);
+					Instantiate(jumpEffect, enemy.transform.position, Quaternion.identity);
 					Destroy(enemy);
 				}
 				if (timerUltimate >= 0.2f && timerUltimate <= 0.4f)
@@ -567,7 +567,7 @@ public class PlayerMotor : MonoBehaviour {
 			GameObject eenemy = GameObject.FindGameObjectWithTag("Enemy");
 			if (eenemy != null)
 			{
-				GameObject evt = Instantiate(jumpEffect, eenemy.transform.position, Quaternion.identity);
+				Instantiate(jumpEffect, eenemy.transform.position, Quaternion.identity);
 				Destroy(eenemy);
 			}
 		}

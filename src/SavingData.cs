@@ -33,15 +33,11 @@ public class SavingData : MonoBehaviour
 
     private void Start()
     {
-        float getVol = PlayerPrefs.GetFloat("volumeMain");
-
         // PlayerPrefs.GetInt returns 0 for a missing key, so a fresh install shows "0m", zero
         // coins and level 0.
         distanceTextUI.text = PlayerPrefs.GetInt("BEST_DISTANCE").ToString("0") + "m";
         coinsTextUI.text = PlayerPrefs.GetInt("COINS").ToString("0");
         lastLevel.text = PlayerPrefs.GetInt("LAST_LEVEL").ToString("0");
-
-        int getLevel = PlayerPrefs.GetInt("LAST_LEVEL");
 
         // Tutorial counter; values of 0 or 1 keep every level button locked.
         getCountTutorial = PlayerPrefs.GetInt("PlayTutorial");
@@ -54,7 +50,6 @@ public class SavingData : MonoBehaviour
         // Read again each frame so a change written by OpenLastLevel or ResetData shows without
         // reloading the scene.
         getCountTutorial = PlayerPrefs.GetInt("PlayTutorial");
-        int getLevel = PlayerPrefs.GetInt("LAST_LEVEL");
 
         // Locked state: each button's child 0 is the clickable image, child 1 a second image and
         // child 2 the label, and all three are dimmed to 20% alpha.

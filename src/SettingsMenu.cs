@@ -71,17 +71,10 @@ public class SettingsMenu : MonoBehaviour
         musicSlider = musicSliderPanel.GetComponent<Slider>();
         effectSlider = effectSliderPanel.GetComponent<Slider>();
         Default();
-
-        // Graphic
-       int getGraphic= PlayerPrefs.GetInt("Graphic");
     }
 
     void Default()
     {
-        float getVol = PlayerPrefs.GetFloat("volumeMain");
-        float getVolEf = PlayerPrefs.GetFloat("volumeEffect");
-        int getGraph = PlayerPrefs.GetInt("Graphic");
-
         // Missing keys read as 0, so on first launch both sliders start at 0.
         musicSlider.value = PlayerPrefs.GetFloat("volumeMain");
         effectSlider.value = PlayerPrefs.GetFloat("volumeEffect");
@@ -89,8 +82,6 @@ public class SettingsMenu : MonoBehaviour
 
     void Update()
     {
-        int getGra = PlayerPrefs.GetInt("Graphic");
-
         // Runs every frame, so the dropdown keeps snapping back to the saved quality until
         // setGraphicQuality or a save changes the key.
         if(PlayerPrefs.GetInt("Graphic") == 0)

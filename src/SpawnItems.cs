@@ -64,7 +64,7 @@ public class SpawnItems : MonoBehaviour {
 			itemCount = Random.Range(0, itemsPrefab.Length);
 		}
 
-		var obstacle = Instantiate(itemsPrefab[itemCount], spawnPosShield, Quaternion.identity);
+		Instantiate(itemsPrefab[itemCount], spawnPosShield, Quaternion.identity);
 
 	}
 }

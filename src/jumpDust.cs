@@ -21,7 +21,7 @@ public class jumpDust : MonoBehaviour
         if(other.gameObject.tag == "Ground")
         {
             Debug.Log("jumpeffect");
-            GameObject jump = Instantiate(jumpEffect, transform.position, Quaternion.identity);
+            Instantiate(jumpEffect, transform.position, Quaternion.identity);
         }
     }
 }
