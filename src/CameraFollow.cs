@@ -25,8 +25,8 @@ public class CameraFollow : MonoBehaviour
     public bool flyScreen;
     GameObject gameManager;
     GameManager gmScript;
-    float ssactiveCam;
-    bool ZoomOUtEnd;
+    float superSpeedOffset;
+    bool zoomOutEnd;
     void Start()
     {
         lookAt = GameObject.FindGameObjectWithTag("Player").transform;
@@ -100,8 +100,8 @@ public class CameraFollow : MonoBehaviour
                 {
                     if (_player.SSActive){
                         // SSActive pushes the camera 2 further, giving posZ 7 instead of 5.
-                        ssactiveCam = 2;
-                        posZ = 5 + ssactiveCam;
+                        superSpeedOffset = 2;
+                        posZ = 5 + superSpeedOffset;
                     }
                     else{
                         posZ = 5;
@@ -115,7 +115,7 @@ public class CameraFollow : MonoBehaviour
                 }
             }
         }
-        if(ZoomOUtEnd)
+        if(zoomOutEnd)
         {
             zoom += zoomAmount * Time.deltaTime;
             posZ += zoomAmount * Time.deltaTime;

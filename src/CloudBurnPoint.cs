@@ -88,8 +88,8 @@ public class CloudBurnPoint : MonoBehaviour
         var boom = Instantiate(bublePoint, transform.position + bublePointOffsetPos, Quaternion.identity);
         boom.transform.parent = transform.parent;
         
-        Color late = new Color(0.7735849f, 0.2079922f, 0.2079922f, 0f);
-        boom.transform.GetChild(0).GetChild(1).transform.gameObject.GetComponent<SpriteRenderer>().color = late;
+        Color burnColor = new Color(0.7735849f, 0.2079922f, 0.2079922f, 0f);
+        boom.transform.GetChild(0).GetChild(1).transform.gameObject.GetComponent<SpriteRenderer>().color = burnColor;
         boom.transform.GetChild(0).GetChild(0).gameObject.GetComponent<TextMeshPro>().text = "-" + pointHelmet.ToString();
         
         Destroy(boom, 2f);

@@ -564,10 +564,10 @@ public class EnemySpawn : MonoBehaviour
     /// </summary>
     public void spawnSpike(int amountSpike)
     {
-        GameObject h;
-        h = Instantiate(spikeToSpawn, spawnSpikePos, Quaternion.identity);
+        GameObject spike;
+        spike = Instantiate(spikeToSpawn, spawnSpikePos, Quaternion.identity);
         Vector3 v = new Vector3(0, -1.6f, spawnSpikePos.z);
-        h.transform.position = v + Vector3.forward * newposspikeZ;
+        spike.transform.position = v + Vector3.forward * newposspikeZ;
         newposspikeZ += Random.Range(1.0f, 9.0f);
     }
     /// <summary>
@@ -575,10 +575,10 @@ public class EnemySpawn : MonoBehaviour
     /// </summary>
     public void spawnCloud(int amountCloud)
     {
-        GameObject h;
-        h = Instantiate(cloudToSpawn, spawnCloudPos, Quaternion.identity);
+        GameObject cloud;
+        cloud = Instantiate(cloudToSpawn, spawnCloudPos, Quaternion.identity);
         Vector3 v = new Vector3(0, Random.Range(4f, 11f), spawnCloudPos.z);
-        h.transform.position = v + Vector3.forward * newposCloudZ;
+        cloud.transform.position = v + Vector3.forward * newposCloudZ;
         newposCloudZ += Random.Range(3.0f, 13.0f);
     }
     public void spawnBird(int amount)
@@ -594,8 +594,8 @@ public class EnemySpawn : MonoBehaviour
         {
             newPosBird = new Vector3(0, Random.Range(0f, 10f), +80);
         }
-        GameObject h = Instantiate(birdToSpawn, spawnBirdPos + newPosBird, Quaternion.identity);
+        GameObject bird = Instantiate(birdToSpawn, spawnBirdPos + newPosBird, Quaternion.identity);
         // Every bird gets its own speed, between 15 and 20.
-        h.gameObject.GetComponent<BirdMotor>().speed = Random.Range(15f, 20f);
+        bird.gameObject.GetComponent<BirdMotor>().speed = Random.Range(15f, 20f);
     }
 }

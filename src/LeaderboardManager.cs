@@ -182,13 +182,13 @@ public class LeaderboardManager : MonoBehaviour
         }
     }
     
-    public void UpdateLeaderboard (string username, int userDistance, string WF, string WC)
+    public void UpdateLeaderboard (string username, int userDistance, string whereField, string whereCondition)
     {
         WWWForm form = new WWWForm();
         form.AddField("addusername", username);
         form.AddField("adddistance", userDistance);
-        form.AddField("wherefield", WF);
-        form.AddField("wherecondition", WC);
+        form.AddField("wherefield", whereField);
+        form.AddField("wherecondition", whereCondition);
 
         WWW www = new WWW(URLBaseUpdate, form);
     }

@@ -303,12 +303,12 @@ public class PlayerMotor : MonoBehaviour {
 				if (timerUltimate >= 0.1f)
 				{
 					gmScript.countCoin += poinUltimate;
-					Vector3 posTreshlod = new Vector3(enemy.transform.position.x, 14, enemy.transform.position.z);
-					Instantiate(thunderEffect, posTreshlod, Quaternion.identity);
+					Vector3 thunderPos = new Vector3(enemy.transform.position.x, 14, enemy.transform.position.z);
+					Instantiate(thunderEffect, thunderPos, Quaternion.identity);
 					Vector3 bubblepoint = new Vector3(2, 1, 0);
-					GameObject pointEffTest = Instantiate(bublePoint, enemy.transform.position + bubblepoint, Quaternion.identity);
-					pointEffTest.transform.GetChild(0).transform.GetChild(0).transform.gameObject.GetComponent<TextMeshPro>().text = "+" + poinUltimate.ToString();
-					Destroy(pointEffTest, 2f);
+					GameObject pointEffect = Instantiate(bublePoint, enemy.transform.position + bubblepoint, Quaternion.identity);
+					pointEffect.transform.GetChild(0).transform.GetChild(0).transform.gameObject.GetComponent<TextMeshPro>().text = "+" + poinUltimate.ToString();
+					Destroy(pointEffect, 2f);
 
 					Instantiate(jumpEffect, enemy.transform.position, Quaternion.identity);
 					Destroy(enemy);
@@ -493,8 +493,8 @@ public class PlayerMotor : MonoBehaviour {
 		if(FlySkillItem)
         {
 			itemFlyTimer -= Time.deltaTime;
-			GameObject notifWinds = listWingslNotif[0].gameObject;
-			notifWinds.transform.GetChild(5).transform.gameObject.GetComponent<Image>().fillAmount = itemFlyTimer / 5;
+			GameObject notifWings = listWingslNotif[0].gameObject;
+			notifWings.transform.GetChild(5).transform.gameObject.GetComponent<Image>().fillAmount = itemFlyTimer / 5;
 
 			// With the wings item the fly count always matches max_jump, so flying never runs out.
 			countFly = max_jump;
@@ -502,8 +502,8 @@ public class PlayerMotor : MonoBehaviour {
 			if (attackFly)
             {
 				itemFlyTimer = 0;
-				notifWinds.transform.GetChild(4).transform.GetChild(0).gameObject.SetActive(false);
-				notifWinds.transform.GetChild(4).transform.GetChild(1).gameObject.SetActive(true);
+				notifWings.transform.GetChild(4).transform.GetChild(0).gameObject.SetActive(false);
+				notifWings.transform.GetChild(4).transform.GetChild(1).gameObject.SetActive(true);
 			}
             else
             {
@@ -511,7 +511,7 @@ public class PlayerMotor : MonoBehaviour {
 				{
 					speed = currentSpeed;
 
-					Destroy(notifWinds);
+					Destroy(notifWings);
 					itemFlyTimer = 0;
 
 					if (gmScript.dificultLevel <= 4)
@@ -564,11 +564,11 @@ public class PlayerMotor : MonoBehaviour {
 			wingsAnim.SetBool("Play", false);
 			wingsAnim.SetBool("Stop", true);
 
-			GameObject eenemy = GameObject.FindGameObjectWithTag("Enemy");
-			if (eenemy != null)
+			GameObject enemy = GameObject.FindGameObjectWithTag("Enemy");
+			if (enemy != null)
 			{
-				Instantiate(jumpEffect, eenemy.transform.position, Quaternion.identity);
-				Destroy(eenemy);
+				Instantiate(jumpEffect, enemy.transform.position, Quaternion.identity);
+				Destroy(enemy);
 			}
 		}
 

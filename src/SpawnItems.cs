@@ -4,9 +4,9 @@ public class SpawnItems : MonoBehaviour {
 
 	public GameObject[] itemsPrefab;
 	int itemCount;
-	Vector3 spawnPosShield;
+	Vector3 spawnPosItem;
 	float longDistance = 37;
-	int shieldAmount = 1;
+	int itemAmount = 1;
 
 	Transform playerTransform;
 	GameObject player;
@@ -37,13 +37,13 @@ public class SpawnItems : MonoBehaviour {
         if (gmScript.dificultLevel <= 30)
         {
 			spawnTimer += Time.deltaTime;
-			spawnPosShield = new Vector3(0,playerTransform.position.y+7f, playerTransform.position.z+ longDistance+3);
+			spawnPosItem = new Vector3(0,playerTransform.position.y+7f, playerTransform.position.z+ longDistance+3);
 			if (spawnTimer >= timeSpawn)
 			{
-				shieldAmount=1;
-				for (int i = 0; i < shieldAmount; i++)
+				itemAmount=1;
+				for (int i = 0; i < itemAmount; i++)
 				{
-					spawnShield(shieldAmount);
+					spawnItem(itemAmount);
 				}
 				spawnTimer = 0;
 				timeSpawn = Random.Range(minTimeSpawn, maxTimeSpawn);
@@ -52,7 +52,7 @@ public class SpawnItems : MonoBehaviour {
 
 	}
 
-	public void spawnShield(int amount)
+	public void spawnItem(int amount)
 	{
 		if (gmScript.dificultLevel < 5 || gmScript.dificultLevel > 20)
 		{
@@ -64,7 +64,7 @@ public class SpawnItems : MonoBehaviour {
 			itemCount = Random.Range(0, itemsPrefab.Length);
 		}
 
-		Instantiate(itemsPrefab[itemCount], spawnPosShield, Quaternion.identity);
+		Instantiate(itemsPrefab[itemCount], spawnPosItem, Quaternion.identity);
 
 	}
 }
