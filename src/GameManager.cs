@@ -1107,7 +1107,7 @@ public class GameManager: MonoBehaviour {
                 comebackPrice.text = buyBackPrice.ToString("0");
             }
 
-            if (i >= 30)
+            if (i >= levels)
             {
                 i = 0;
             }

@@ -818,7 +818,7 @@ public class PlayerMotor : MonoBehaviour {
 					}
 					if (currentJump >= 2)
 					{
-						jumpForce = 5;
+						jumpForce = minJumpForce;
 					}
 					if (currentJump >= 3 && !FlySkillItem)
 					{
@@ -843,7 +843,7 @@ public class PlayerMotor : MonoBehaviour {
 
 					if (currentJump >= 2)
 					{
-						jumpForce = 5;
+						jumpForce = minJumpForce;
 						currentJump = 2;
 						jumpEffectTime = 2;
 
