@@ -3,7 +3,7 @@ using UnityEngine.Advertisements;
 using Xunit;
 using static GamePlayTests;
 
-/// <summary>The rules the GamePlay jobs rest on: levels, speed, jumps, prices, restarts and ads.</summary>
+/// <summary>The rules the run rests on: levels, speed, jumps, prices, restarts and ads.</summary>
 public class GamePlayRulesTests
 {
     [Theory]

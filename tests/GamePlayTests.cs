@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The GamePlay jobs G1 to G17, played on the scene as the start builds it.</summary>
+/// <summary>The run, played on the GamePlay scene as the start builds it.</summary>
 public class GamePlayTests
 {
     internal static GameManager Manager;
@@ -225,7 +225,7 @@ public class GamePlayTests
     }
 
     [Fact]
-    public void G1_RunAndLevels()
+    public void RunAndLevels()
     {
         Begin();
         string shown = Play.Run("wait 300", "show");
@@ -256,7 +256,7 @@ public class GamePlayTests
     }
 
     [Fact]
-    public void G2_JumpAndFly()
+    public void JumpAndFly()
     {
         Begin();
         foreach (var press in new[] { "key W", "tap JumpButton", "key Space" })
@@ -276,7 +276,7 @@ public class GamePlayTests
     }
 
     [Fact]
-    public void G3_Soldiers()
+    public void Soldiers()
     {
         Begin();
         Assert.True(Play.Until(() => Manager.countCoin > 0, 600));
@@ -289,7 +289,7 @@ public class GamePlayTests
     }
 
     [Fact]
-    public void G4_Giants()
+    public void Giants()
     {
         Begin();
         CloseCard();
@@ -311,7 +311,7 @@ public class GamePlayTests
     }
 
     [Fact]
-    public void G5_Traps()
+    public void Traps()
     {
         // The runner hops what it meets until a spike is near, with no giant before it, then runs into it.
         Begin("BuyBack", 16);
@@ -346,7 +346,7 @@ public class GamePlayTests
     }
 
     [Fact]
-    public void G6_FlyingSwords()
+    public void FlyingSwords()
     {
         Begin("Normal", 20);
         Assert.True(Survive(() => Gap("FlyingSword") < 100, 1500));
@@ -360,7 +360,7 @@ public class GamePlayTests
     }
 
     [Fact]
-    public void G7_BlackClouds()
+    public void BlackClouds()
     {
         Begin("Normal", 20);
         Assert.True(Survive(() => Runner.attackFly, 900));
@@ -383,7 +383,7 @@ public class GamePlayTests
     }
 
     [Fact]
-    public void G8_HazardCards()
+    public void HazardCards()
     {
         Begin();
         Assert.True(Play.Until(() => Shown("closeNotifDesc"), 600));
@@ -413,7 +413,7 @@ public class GamePlayTests
     [InlineData("BuyBack", 3, "Boot")]
     [InlineData("BuyBack", 3, "Wings")]
     [InlineData("Normal", 5, "Thunder")]
-    public void G9_PowerUps(string comeBack, int level, string item)
+    public void PowerUps(string comeBack, int level, string item)
     {
         Begin(comeBack, level);
         Func<bool> on = item switch
@@ -459,7 +459,7 @@ public class GamePlayTests
     }
 
     [Fact]
-    public void G10_Ultimate()
+    public void Ultimate()
     {
         Begin();
         CloseCard();
@@ -482,7 +482,7 @@ public class GamePlayTests
     }
 
     [Fact]
-    public void G11_Skills()
+    public void Skills()
     {
         Begin("BuyBack", 9);
         Assert.True(Survive(() => Shown("closeNotif"), 900));
@@ -510,7 +510,7 @@ public class GamePlayTests
     }
 
     [Fact]
-    public void G12_Pause()
+    public void Pause()
     {
         Begin();
         var effects = Manager.audioEffect;
@@ -530,7 +530,7 @@ public class GamePlayTests
     }
 
     [Fact]
-    public void G13_DeathAndGameOver()
+    public void DeathAndGameOver()
     {
         Begin();
         CloseCard();
@@ -566,7 +566,7 @@ public class GamePlayTests
     }
 
     [Fact]
-    public void G14_Comeback()
+    public void Comeback()
     {
         DieOnLevel3(coins: 1000);
         Assert.Equal("300", Text("ComebackPrice"));
@@ -593,7 +593,7 @@ public class GamePlayTests
     }
 
     [Fact]
-    public void G15_ComebackWithAd()
+    public void ComebackWithAd()
     {
         DieOnLevel3();
         int shown = UnityEngine.Advertisements.Advertisement.shown;
@@ -612,7 +612,7 @@ public class GamePlayTests
     }
 
     [Fact]
-    public void G16_Restart()
+    public void Restart()
     {
         DieOnLevel3();
         Assert.True(Play.Until(() => Shown("GameOver"), 400));
@@ -626,7 +626,7 @@ public class GamePlayTests
     }
 
     [Fact]
-    public void G17_End()
+    public void End()
     {
         Begin("Normal", 30);
         Assert.True(Survive(() => Runner.endGamePlayer, 1500));

@@ -8,7 +8,7 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The menu's account, leaderboard and connection check (N1, N2, N3), each test with a server of its own.</summary>
+/// <summary>The menu's account, leaderboard and connection check, each test with a server of its own.</summary>
 public class LeaderboardTests : IDisposable
 {
     static readonly HttpClient client = new HttpClient();
@@ -57,7 +57,7 @@ public class LeaderboardTests : IDisposable
     }
 
     [Fact]
-    public void N1_CreateAccount_SavesTheNameAndClosesThePanel()
+    public void CreateAccount_SavesTheNameAndClosesThePanel()
     {
         Play.Fresh();
         Play.Start("GameMenu");
@@ -75,7 +75,7 @@ public class LeaderboardTests : IDisposable
     }
 
     [Fact]
-    public void N2_ShowLeaderboard_ListsTheBestDistanceAmongTheOthersInOrder()
+    public void ShowLeaderboard_ListsTheBestDistanceAmongTheOthersInOrder()
     {
         Insert("Bob", 400);
         Insert("Alice", 0);
@@ -100,7 +100,7 @@ public class LeaderboardTests : IDisposable
     }
 
     [Fact]
-    public void N3_ConnectionCheck_LogsConnectedEveryMinute_OfflineOnceTheServerStops()
+    public void ConnectionCheck_LogsConnectedEveryMinute_OfflineOnceTheServerStops()
     {
         Play.Fresh();
         Play.Start("GameMenu");

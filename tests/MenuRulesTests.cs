@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules the menu jobs rest on: unlocks, the tutorial counter, loading, rate-us launches, cancelled settings, packs.</summary>
+/// <summary>The rules the menu rests on: unlocks, the tutorial counter, loading, rate-us launches, cancelled settings, packs.</summary>
 public class MenuRulesTests
 {
     static readonly string[] LevelButtons =

@@ -6,7 +6,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The jobs of the Splash, GameMenu and EndGame scenes: S1, S2, M1 to M11.</summary>
+/// <summary>The Splash, GameMenu and EndGame scenes, played as the start builds them.</summary>
 public class MenuTests
 {
     /// <summary>A fresh session on the menu with the given saved numbers, after its first frames.</summary>
@@ -19,7 +19,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void S1_Splash_FadesThenLoadsTheMenu()
+    public void Splash_FadesThenLoadsTheMenu()
     {
         Play.Fresh();
         Play.Start("Splash");
@@ -38,7 +38,7 @@ public class MenuTests
     [InlineData("PlayGame", "GamePlay")]
     [InlineData("RestartGame", "EndGame")]
     [InlineData("TutorialGame", "Tutorial")]
-    public void S2_SceneButtons_LoadTheirScene(string button, string scene)
+    public void SceneButtons_LoadTheirScene(string button, string scene)
     {
         Play.Fresh();
         Play.Start("EndGame");
@@ -50,7 +50,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M1_Progress_ShowsSavedValuesAndCheckpoint()
+    public void Progress_ShowsSavedValuesAndCheckpoint()
     {
         OpenMenu(("BEST_DISTANCE", 1234), ("COINS", 56), ("PlayTutorial", 2), ("LAST_LEVEL", 12));
         var shown = Play.Run("show");
@@ -72,7 +72,7 @@ public class MenuTests
     [InlineData("OpenTwentyLevel", 20)]
     [InlineData("OpenTwentyFiveLevel", 25)]
     [InlineData("OpenLastGameLevel", 30)]
-    public void M2_LevelButtons_StoreTheStartLevelAndLoadTheRun(string button, int firstLevel)
+    public void LevelButtons_StoreTheStartLevelAndLoadTheRun(string button, int firstLevel)
     {
         OpenMenu(("PlayTutorial", 2), ("LAST_LEVEL", 30));
         Play.Run("click " + button);
@@ -83,7 +83,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M3_SpaceReleased_FadesMusicAndLoadsTheTutorialWithTheBar()
+    public void SpaceReleased_FadesMusicAndLoadsTheTutorialWithTheBar()
     {
         OpenMenu();
         var music = Play.Get<AudioSource>("BackSound");
@@ -102,7 +102,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M4_Pages_ShowAndHideByTheirButtons()
+    public void Pages_ShowAndHideByTheirButtons()
     {
         OpenMenu();
         var settings = Play.Get<Animator>("SettingsPanel");
@@ -130,7 +130,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M5_Settings_SetMixersAndQualityAndAreReadNextTime()
+    public void Settings_SetMixersAndQualityAndAreReadNextTime()
     {
         OpenMenu();
         var menu = Play.Get<SettingsMenu>("MenuManager");
@@ -150,7 +150,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M6_ResetData_ClearsProgressAndTheMenuShowsIt()
+    public void ResetData_ClearsProgressAndTheMenuShowsIt()
     {
         OpenMenu(("COINS", 500), ("PlayTutorial", 2), ("LAST_LEVEL", 12));
         var shown = Play.Run("click ResetData", "show");
@@ -164,7 +164,7 @@ public class MenuTests
     static float Yaw(GameObject go) => 2 * MathF.Atan2(go.transform.rotation.y, go.transform.rotation.w) * Mathf.Rad2Deg;
 
     [Fact]
-    public void M7_Characters_OneShownTurningAndChosenByButtons()
+    public void Characters_OneShownTurningAndChosenByButtons()
     {
         OpenMenu();
         var shown = GameObject.Find("Char0");
@@ -185,7 +185,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M8_StorePack_UnpaidFromTheStart_PaidAddsHelmets()
+    public void StorePack_UnpaidFromTheStart_PaidAddsHelmets()
     {
         OpenMenu();
         Play.Run("click helmet.5000");
@@ -203,7 +203,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M9_RateUs_OpensOnTheFifthLaunch_GiveRateOpensTheStore()
+    public void RateUs_OpensOnTheFifthLaunch_GiveRateOpensTheStore()
     {
         OpenMenu(("RateUs", 4));
         Assert.NotNull(GameObject.Find("RateUsPanel"));
@@ -218,7 +218,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M10_Theme_ColoursChangeAndEveryButtonClicks()
+    public void Theme_ColoursChangeAndEveryButtonClicks()
     {
         OpenMenu();
         var background = Play.Get<Image>("Background");
@@ -235,7 +235,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M11_Location_OffOnTheDevice_StopsAtOnce()
+    public void Location_OffOnTheDevice_StopsAtOnce()
     {
         OpenMenu();
         Play.Run("wait 60");

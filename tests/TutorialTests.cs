@@ -4,7 +4,7 @@ using Xunit;
 public class TutorialTests
 {
     [Fact]
-    public void T1_FrozenUntilYes_UltimateZoneSlowsTime_DeathMarksTheTutorialDone()
+    public void FrozenUntilYes_UltimateZoneSlowsTime_DeathMarksTheTutorialDone()
     {
         Play.Fresh();
         Play.Start("Tutorial");
