@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class TutorialButtonUltimate : MonoBehaviour {
     public GameObject buttonUltimate;
-    bool timeSLow;
+    bool timeSlow;
     float timerSlow;
 	// Use this for initialization
 	void Start () {
@@ -11,7 +11,7 @@ public class TutorialButtonUltimate : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(timeSLow)
+		if(timeSlow)
         {
         }
 	}
